@@ -1,0 +1,745 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Web.UI;
+using System.Web;
+using System.Reflection;
+using System.Web.Hosting;
+
+namespace Lorvanex.Modules
+{
+    public class Template
+    {
+        #region "定义参数"
+        static string basePath;
+        static string tmpPath;
+        static string themePath;
+        #endregion
+        #region "前条件"
+
+        static string getFileSource(string path)
+        {
+            string template = "";
+            try
+            {
+                path = HttpContext.Current.Server.MapPath(path);
+                //检查模板文件是否存在，是则载入，否则提示模板不存在。
+                if (System.IO.File.Exists(path))
+                {
+                    //模板文件存在，载入模板。
+                    template = File.ReadAllText(path, Encoding.Default);
+                }
+                else
+                {
+                    //模板文件不存在，则输出下出错提示
+                    template = "<!--FileNotFound:" + path + "-->";
+                }
+            }
+            catch (FileNotFoundException)
+            {
+                template = "<!--FileNotFound:" + path + "-->";
+            }
+            catch (Exception)
+            {
+                template = "<!--UnknowException:" + path + "-->";
+            }
+            return template;
+        }
+
+        #endregion
+
+        #region "嵌套加载"
+
+
+        /// <summary>
+        /// 递归加载模板文件
+        /// </summary>
+        /// <param name="fileloc">模板路径：~/template/index.cn</param>
+        /// <param name="filepath">递归标识,判断是否存在循环载入:|index.cn|common/header.cn|common/nav.cn|common/left.cn|</param>
+        /// <returns></returns>
+        private static string LoadPage(string fileloc, string filepath)
+        {
+            string source = getFileSource(fileloc);
+            if (filepath == "" || filepath == null) { filepath = "|"; }
+            filepath = filepath.ToLower();
+            //箭筏模版文件内容处理标签
+            MatchCollection mc = Regex.Matches(source, @"(?<=\{\$" + "tpl_" + @")(.*\..*)(?=\})", RegexOptions.IgnoreCase);
+            if (mc.Count > 0)
+            {
+                foreach (Match item in mc)
+                {
+                    if (tmpPath + item.Value == fileloc)
+                    {
+                        //发现模板文件嵌套重复
+                        source = "<!--RepeatTplFile:" + item.Value + "-->";
+                    }
+                    else
+                    {
+                        if (filepath.IndexOf("|" + item.Value.ToLower() + "|") > 0)//发现模板文件死递归嵌套：如a.cs中嵌套了c.cs，而c.cs中又嵌套了a.cs。
+                        {
+                            //发现模板文件嵌套重复
+                            source = "<!--RepeatTplFile:" + item.Value + "-->";
+                        }
+                        else
+                        {
+                            source = source.Replace("{$tpl_" + item.Value + "}", LoadPage(tmpPath + item.Value, filepath + "|" + item.Value + "|"));
+                        }
+                    }
+                }
+            }
+            return source;
+        }
+        #endregion
+        #region "公共"
+
+        /// <summary>
+        /// 加载模板
+        /// </summary>
+        /// <param name="tplname"></param>
+        /// <param name="filename"></param>
+        /// <param name="baseobject">暴露对象</param>
+        /// <returns></returns>
+        public static string Load(string tplname, string themename, string filename,Object baseobject)
+        {
+            basePath = HostingEnvironment.ApplicationVirtualPath;
+            //判断basePath是否为空
+            if (basePath.Length > 1)
+            {
+                basePath += "/";
+            }
+            tmpPath = basePath + "UI/" + tplname + "/Template/";
+            themePath = basePath + "UI/" + tplname + "/Themes/" + themename + "/";
+            string template = LoadPage(tmpPath + filename, "|" + filename);
+            //解析BaseObject中的函数
+            template = LoadBase(template, baseobject);
+            //解析变量
+            template = LoadAppData(template);
+            //解析url和form
+            template = LoadPostData(template);
+            //解析单值
+            template = LoadSingleData(template);
+            //解析列表
+            template = LoadListData(template);
+            //解析GetValue
+            template = LoadGetValue(template);
+            //注册版
+            if (HttpContext.Current.Application["licensed"] == null || HttpContext.Current.Application["licensed"] != "true") { template = AttachPowerBy(template); }
+            return template;
+        }
+
+        /// <summary>
+        /// 加载模板
+        /// </summary>
+        /// <param name="tplname"></param>
+        /// <param name="filename"></param>
+        /// <returns></returns>
+        private static string Load(string tplname, string themename, string filename)
+        {
+            basePath = HostingEnvironment.ApplicationVirtualPath;
+            //判断basePath是否为空
+            if (basePath.Length > 1)
+            {
+                basePath += "/";
+            }
+            tmpPath = basePath + "UI/" + tplname + "/Template/";
+            themePath = basePath + "UI/" + tplname + "/Themes/" + themename + "/";
+            string template = LoadPage(tmpPath + filename, "|" + filename);
+            //解析变量
+            template = LoadAppData(template);
+            //解析url和form
+            template = LoadPostData(template);
+            //解析单值
+            template = LoadSingleData(template);
+            //解析列表
+            template = LoadListData(template);
+            //解析GetValue
+            template = LoadGetValue(template);
+            //注册版
+            if (HttpContext.Current.Application["licensed"] == null || HttpContext.Current.Application["licensed"] != "true") { template = AttachPowerBy(template); }
+            return template;
+        }
+
+        #endregion
+        #region "后处理"
+
+        /// <summary>
+        /// 处理base类中的方法
+        /// </summary>
+        /// <param name="source"></param>
+        /// <param name="baseobject"></param>
+        /// <returns></returns>
+        private static string LoadBase(string source,Object baseobject)
+        {
+            MatchCollection mc = Regex.Matches(source,@"\{\$base\.(?<name>[a-zA-Z_0-9]+)\}");
+            if (baseobject == null)
+            {
+                //没有传入baseobject
+                source = Regex.Replace(source, @"\{\$base\.(?<name>[a-zA-Z_0-9]+)\}", @"<!--BaseObjectIsNull-->");
+            }
+            else
+            {
+                foreach (Match item in mc)
+                {
+                    PropertyInfo p = baseobject.GetType().GetProperty(item.Groups["name"].Value);
+                    if (p == null)
+                    {
+                        //没有对应的方法
+                        source = source.Replace("{$base." + item.Groups["name"].Value + "}", "<!--Property(base." + item.Groups["name"].Value + ") Not Found-->");
+                    }
+                    else
+                    {
+                        source = source.Replace("{$base." + item.Groups["name"].Value + "}", p.GetValue(baseobject,null).ToString());
+                        p = null;
+                    }
+                }
+            }
+            return source;
+        }
+
+        /// <summary>
+        /// 后处理{$data_post_***}和{$data_url_***}
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadPostData(string source)
+        {
+            MatchCollection mc = Regex.Matches(source, @"(?<=\{\$data_url_)([0-9]*)(?=\})", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                source = source.Replace("{$data_url_" + item.Value + "}", "<!--NotSupported-->");
+            }
+            mc = Regex.Matches(source, @"(?<={\$data_querystring_)([a-zA-Z_\-\.0-9]*)(?=\})", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                source = source.Replace("{$data_querystring_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.QueryString[item.Value]));
+            }
+            mc = Regex.Matches(source, @"(?<=\{\$data_post_)([a-zA-Z_\-\.0-9]*)(?=\})", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                source = source.Replace("{$data_post_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.Form[item.Value]));
+            }
+            return source;
+        }
+
+        /// <summary>
+        /// 页脚出站点版权信息
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string AttachPowerBy(string source)
+        {
+            string pb = "Powerby <a href=\"http://www.sitemaker.example\" target=\"_blank\">LorvaNex V0.9.0</a>";
+            int htmlpoint = source.ToLower().LastIndexOf("</body");
+            int bodypoint = source.ToLower().LastIndexOf("</html>");
+            int inspoint;
+            if (htmlpoint > 0)
+            {
+                inspoint = htmlpoint;
+            }
+            else
+            {
+                if (bodypoint > 0)
+                {
+                    inspoint = bodypoint;
+                }
+                else
+                {
+                    inspoint = source.Length;
+                }
+            }
+            source = source.Insert(inspoint, "<div style=\"width:100%;text-align:center; clear:both; \">" + pb + "</div>");
+            return source;
+        }
+        /// <summary>
+        /// 后处理{$config_***}和{$application_***}
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadAppData(string source)
+        {
+            source = source.Replace("{$config_basepath}", basePath);
+            source = source.Replace("=\"~/", "=\"" + basePath);//处理引入的js
+            source = source.Replace("=~/", "=" + basePath);//处理带链接的图片问题
+            source = source.Replace("{$config_tplpath}", tmpPath);
+            source = source.Replace("{$config_themepath}", themePath);
+            MatchCollection mc = Regex.Matches(source, @"(?<=\{\$config_)([a-zA-Z_\.0-9]+)(?=\})", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                if (HttpContext.Current.Application["config." + item.Value] != null)
+                {
+                    source = source.Replace("{$config_" + item.Value + "}", HttpContext.Current.Application["config." + item.Value].ToString());
+                }
+                else
+                {
+                    source = source.Replace("{$config_" + item.Value + "}", "<!--未找到系统参数：" + item.Value + "-->");
+                }
+            }
+            mc = Regex.Matches(source, @"(?<=\{\$application_)([a-zA-Z_\.0-9]+)(?=\})", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                if (HttpContext.Current.Application["application." + item.Value] != null)
+                {
+                    source = source.Replace("{$application_" + item.Value + "}", HttpContext.Current.Application["application." + item.Value].ToString());
+                }
+                else
+                {
+                    source = source.Replace("{$application_" + item.Value + "}", "<!--未找到application参数：" + item.Value + "-->");
+                }
+            }
+            return source;
+        }
+
+        /// <summary>
+        /// 解析静态变量如{$var:name}
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadData(string source)
+        {
+            return source;
+        }
+
+        /// <summary>
+        /// 后处理{$class_***}单值变量
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadSingleData(string source)
+        {
+            MatchCollection mc = Regex.Matches(source, @"\{\$class_(?<obj>[a-zA-Z]+)_(?<namespace>[a-zA-Z\.]+)\.(?<class>[a-zA-Z]+)\.(?<method>[a-zA-Z]+)\((?<args>.*)\)\}", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                source = source.Replace(item.Value, "");
+                Object obj = null;
+                object[] args = new object[2];
+                Type[] argstype = new Type[0];
+                if (item.Groups["args"].Value.Length < 1)
+                {
+                    args[0] = new object[0];
+                }
+                else
+                {
+                    args = getArgs(item.Groups["args"].Value);
+                    argstype = (Type[])args[1];
+                }
+
+                if (obj == null)
+                {
+                    Type tp = Assembly.Load(item.Groups["namespace"].Value).GetType(item.Groups["namespace"].Value + "." + item.Groups["class"].Value);
+                    MethodInfo m;
+                    if (item.Groups["args"].Value.Length < 1)
+                    {
+                        m = tp.GetMethod(item.Groups["method"].Value, argstype);
+                    }
+                    else
+                    {
+                        m = tp.GetMethod(item.Groups["method"].Value, argstype);
+                    }
+                    try
+                    {
+                        obj = m.Invoke(null, (object[])args[0]);
+                    }
+                    catch (TargetInvocationException)
+                    {
+                        source = source.Replace(item.Value, "<!--MethodNotFoundOrArgsInvail:" + item.Groups["class"].Value + "." + item.Groups["method"].Value + "(" + item.Groups["args"].Value + ")-->");
+                    }
+                    catch (Exception)
+                    {
+                        source = source.Replace(item.Value, "<!--ErrorsWithExecuteMethod:" + item.Groups["class"].Value + "." + item.Groups["method"].Value + "(" + item.Groups["args"].Value + ")-->");
+                    }
+                }
+                //根据返回的类对象进行判断
+                PropertyInfo[] ps = obj.GetType().GetProperties();
+                foreach (PropertyInfo p in ps)
+                {
+                    source = source.Replace("{$object_" + item.Groups["obj"].Value + "." + p.Name + "}", p.GetValue(obj,null).ToString());
+                }
+                source = source.Replace(item.Value, "");
+                source = LoadSingleData(source);
+                obj = null;
+                args = null;
+            }
+            return source;
+        }
+        /// <summary>
+        /// 后处理{$getvalue_***}返回值变量
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadGetValue(string source)
+        {
+            MatchCollection mc = Regex.Matches(source, @"\{\$getvalue_(?<namespace>[a-zA-Z\.]+)\.(?<class>[a-zA-Z]+)\.(?<method>[a-zA-Z]+)\((?<args>.*)\)\}", RegexOptions.IgnoreCase);
+            foreach (Match item in mc)
+            {
+                source = source.Replace(item.Value, "<!--" + item.Value + "-->");
+                Object obj = null;
+                object[] args = new object[2];
+                Type[] argstype = new Type[0];
+                if (item.Groups["args"].Value.Length < 1)
+                {
+                    args[0] = new object[0];
+                }
+                else
+                {
+                    args = getArgs(item.Groups["args"].Value);
+                    argstype = (Type[])args[1];
+                }
+                if (obj == null)
+                {
+                    Type tp = Assembly.Load(item.Groups["namespace"].Value).GetType(item.Groups["namespace"].Value + "." + item.Groups["class"].Value);
+                    MethodInfo m;
+                    if (item.Groups["args"].Value.Length < 1)
+                    {
+                        m = tp.GetMethod(item.Groups["method"].Value, argstype);
+                    }
+                    else
+                    {
+                        m = tp.GetMethod(item.Groups["method"].Value, argstype);
+                    }
+                    try
+                    {
+                        obj = m.Invoke(null, (object[])args[0]);
+                    }
+                    catch (TargetInvocationException)
+                    {
+                        source = source.Replace(item.Value, "<!--MethodNotFoundOrArgsInvail:" + item.Groups["class"].Value + "." + item.Groups["method"].Value + "(" + item.Groups["args"].Value + ")-->");
+                    }
+                    catch (Exception)
+                    {
+                        source = source.Replace(item.Value, "<!--ErrorsWithExecuteMethod:" + item.Groups["class"].Value + "." + item.Groups["method"].Value + "(" + item.Groups["args"].Value + ")-->");
+                    }
+                }
+                //根据返回的类对象进行判断
+                if (obj != null)
+                {
+                    source = source.Replace("<!--" + item.Value + "-->", obj.ToString());
+                }
+                source = LoadSingleData(source);
+                obj = null;
+                args = null;
+            }
+            return source;
+        }
+        /// <summary>
+        /// 后处理{$class_***}列表变量
+        /// </summary>
+        /// <param name="source"></param>
+        /// <returns></returns>
+        private static string LoadListData(string source)
+        {
+            MatchCollection mctoholder = Regex.Matches(source, @"\<\!--list\:(?<listname>[a-zA-Z0-9]+)-start--\>(?<source>[\s\S]*)\<\!--list\:\k<listname>-end--\>", RegexOptions.IgnoreCase);
+            if (mctoholder.Count > 0)
+            {
+                foreach (Match itemtoholder in mctoholder)
+                {
+                    //记录下文件的每个list，在出来的时候，进行替换
+                    source = source.Replace(itemtoholder.Value, "{$listholder:" + itemtoholder.Groups["listname"].Value + "}");
+                    //命名区域的子内容
+                    string source2 = itemtoholder.Groups["source"].Value;
+                    //最终处理完成的内容
+                    string rs = "";
+                    //匹配表标签
+                    Match mc = Regex.Match(itemtoholder.Groups["source"].Value, @"\{\$" + itemtoholder.Groups["listname"].Value + @"_(?<type>grid|custom)_(?<namespace>[a-zA-Z\.]+)\.(?<class>[a-zA-Z]+)\.(?<method>[a-zA-Z]+)\((?<args>.*)\)_(?<enablepage>true|false),(?<pagesize>[0-9]*)\}");
+                    //清除列表说明标签
+                    source2 = source2.Replace(mc.Value, "");
+                    //判断类别
+                    if (mc.Groups["type"].Value == "grid")
+                    {
+                        source2 = "<!--grid list mode is not supported-->";
+                    }
+                    else
+                    {
+                        bool enablepage = Convert.ToBoolean(mc.Groups["enablepage"].Value);//是否分页
+                        int pagesize = mc.Groups["pagesize"].Value == "" ? 0 : Convert.ToInt16(mc.Groups["pagesize"].Value);//行大小
+                        MatchCollection rowmc = Regex.Matches(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:(?<row>[0-9]+)rowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowend--\>");
+                        Match nullrowmc = Regex.Match(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowend--\>");
+                        Match eofrowmc = Regex.Match(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowend--\>");
+
+                        string nullrowsource = "";
+                        string eofrowsource = "";
+                        if (nullrowmc.Success)
+                        {
+                            nullrowsource = nullrowmc.Groups["source"].Value;
+                            source2 = source2.Replace(nullrowmc.Value, "");
+                        }
+                        if (eofrowmc.Success)
+                        {
+                            eofrowsource = eofrowmc.Groups["source"].Value;
+                            source2 = source2.Replace(eofrowmc.Value, "");
+                        }
+
+                        string[] rowlist = new string[rowmc.Count];
+
+                        for (int j = 0; j < rowlist.Length; j++)
+                        {
+                            rowlist[j] = rowmc[j].Groups["source"].Value;
+                        }
+                        object[] obj = null;
+                        object[] args = new object[2];
+                        Type[] argstype = new Type[0];
+                        if (mc.Groups["args"].Value.Length < 1)
+                        {
+                            args[0] = new object[0];
+                        }
+                        else
+                        {
+                            args = getArgs(mc.Groups["args"].Value);
+                            argstype = (Type[])args[1];
+                        }
+                        if (obj == null)
+                        {
+                            Type tp = Assembly.Load(mc.Groups["namespace"].Value).GetType(mc.Groups["namespace"].Value + "." + mc.Groups["class"].Value);
+                            MethodInfo m;
+                            if (mc.Groups["args"].Value.Length < 1)
+                            {
+                                m = tp.GetMethod(mc.Groups["method"].Value, argstype);
+                            }
+                            else
+                            {
+                                m = tp.GetMethod(mc.Groups["method"].Value, argstype);
+                            }
+                            try
+                            {
+                                obj = (object[])m.Invoke(null, (object[])args[0]);
+                            }
+                            catch (TargetInvocationException)
+                            {
+                                source = source.Replace(itemtoholder.Value, "<!--MethodNotFoundOrArgsInvail:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
+                            }
+                            catch (Exception)
+                            {
+                                source = source.Replace(itemtoholder.Value, "<!--MethodException:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
+                            }
+                        }
+                        int displayfirst = 0;//显示的起始行
+                        int displaycount = 0;//显示的行数。
+                        int curPage = 1;
+                        if (obj != null)
+                        {
+                            displaycount = obj.Length;
+                            if (enablepage)
+                            {
+                                if (HttpContext.Current.Request.QueryString["Page"] != "")
+                                {
+                                    curPage = Convert.ToInt16(HttpContext.Current.Request.QueryString["Page"]);
+                                }
+                                if (curPage > obj.Length / pagesize + 1)
+                                {
+                                    curPage = obj.Length / pagesize + 1;//大于最大页数
+                                }
+                                else
+                                {
+                                    if (curPage < 1)
+                                    {
+                                        curPage = 1;//小于最小页数
+                                    }
+                                }
+                                displayfirst = (curPage - 1) * pagesize;
+                                displaycount = obj.Length < curPage * pagesize ? obj.Length : curPage * pagesize;
+                                source2 = source2.Replace("{$page_Current}", curPage.ToString());
+                                source2 = source2.Replace("{$page_Size}", pagesize.ToString());
+                                source2 = source2.Replace("{$page_First}", "1");
+                                source2 = source2.Replace("{$page_Next}", (curPage + 1).ToString());
+                                if (obj.Length > 0)
+                                {
+                                    source2 = source2.Replace("{$page_Pre}", (curPage - 1).ToString());
+                                    source2 = source2.Replace("{$page_Last}", ((obj.Length - 1) / pagesize + 1).ToString());
+                                    source2 = source2.Replace("{$page_Count}", ((obj.Length - 1) / pagesize + 1).ToString());
+                                }
+                                else
+                                {
+                                    source2 = source2.Replace("{$page_Pre}", "1");
+                                    source2 = source2.Replace("{$page_Last}", "1");
+                                    source2 = source2.Replace("{$page_Count}", "1");
+                                }
+                            }
+                            if (rowlist.Length > 0 | eofrowsource.Length > 0)
+                            {
+                                if (obj.Length > 0)
+                                {
+                                    Type a_Type = obj[0].GetType();
+                                    for (; displayfirst < displaycount; displayfirst++)
+                                    {
+                                        string rowsource;
+                                        if (obj[displayfirst] == null)
+                                        {
+                                            if (nullrowsource.Length > 0)
+                                            {
+                                                rowsource = nullrowsource;
+                                            }
+                                            else
+                                            {
+                                                rowsource = "";
+                                            }
+                                        }
+                                        else
+                                        {
+                                            rowsource = rowlist[displayfirst % rowlist.Length];
+
+                                            MatchCollection mc3 = Regex.Matches(rowsource, @"\{\$" + itemtoholder.Groups["listname"].Value + @"\.(?<name>[a-zA-Z_0-9]+)\}");
+
+                                            foreach (Match item in mc3)
+                                            {
+                                                PropertyInfo p = a_Type.GetProperty(item.Groups["name"].Value);
+                                                if (p == null)
+                                                {
+                                                    //没有对应的方法
+                                                    rowsource = rowsource.Replace("{$" + itemtoholder.Groups["listname"].Value + "." + item.Groups["name"].Value + "}", "<!--Property(" + item.Groups["name"].Value + ") Not Found-->");
+                                                }
+                                                else
+                                                {
+                                                    rowsource = rowsource.Replace("{$" + itemtoholder.Groups["listname"].Value + "." + item.Groups["name"].Value + "}", p.GetValue(obj[displayfirst],null).ToString());
+                                                    p = null;
+                                                }
+                                            }
+                                        }
+                                        rs += rowsource;
+                                        rowsource = "";
+                                    }
+                                }
+                                else
+                                {
+                                    if (eofrowsource.Length > 0)
+                                    {
+                                        rs += eofrowsource;
+                                    }
+                                    else
+                                    {
+                                        rs += "<!--ObjectSourceNotFoundOrEof:" + itemtoholder.Groups["listname"].Value + "-->";
+                                    }
+                                }
+                            }
+                            for (int k = 0; k < rowmc.Count; k++)
+                            {
+                                if (k == 0)
+                                { source2 = source2.Replace(rowmc[k].Value, rs); }
+                                else
+                                { source2 = source2.Replace(rowmc[k].Value, ""); }
+                            }
+                        }
+                        else
+                        {
+                            if (eofrowsource.Length > 0)
+                            {
+                                source2 = eofrowsource;
+                            }
+                        }
+                        args = null;
+                        obj = null;
+                    }
+                    source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", source2);
+                    source = source.Replace(mc.Value, "");
+                    source = source.Replace(itemtoholder.Value, "");
+                    mc = null;
+                }
+                source = LoadListData(source);
+            }
+            else
+            {//未找到命名区域标签，不做任何处理
+            }
+            mctoholder = null;
+            return source;
+        }
+        /// <summary>
+        /// 处理参数
+        /// </summary>
+        /// <param name="argstring"></param>
+        /// <returns></returns>
+        private static object[] getArgs(string argstring)
+        {
+            object[] result = new object[2];
+            object[] args;
+            //处理参数
+            string[] argsstring;
+            if (argstring.Length > 0)
+            {
+                argsstring = argstring.Split(',');
+            }
+            else
+            {
+                argsstring = new string[0];
+            }
+            args = new object[argsstring.Length];
+            Type[] argstype = new Type[argsstring.Length];
+            int k = 0;
+            foreach (string itemr2 in argsstring)
+            {
+                if (itemr2.IndexOf('"') == 0 && itemr2.LastIndexOf('"') == itemr2.Length - 1)
+                {
+                    args[k] = itemr2.Substring(1, itemr2.Length - 2);
+                    argstype[k] = typeof(string);
+                }
+                else
+                {
+                    if (itemr2.ToLower() == "true" | itemr2.ToLower() == "false")
+                    {
+                        args[k] = Convert.ToBoolean(itemr2);
+                        argstype[k] = typeof(bool);
+                    }
+                    else
+                    {
+                        if (Regex.Match(itemr2, @"^(([-]?[1-9][0-9]*)|0)$").Success)
+                        {
+                            args[k] = Convert.ToInt32(itemr2);
+                            argstype[k] = typeof(Int32);
+                        }
+                        else
+                        {
+                            if (Regex.Match(itemr2, @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$").Success)
+                            {
+                                args[k] = Convert.ToDouble(itemr2);
+                                argstype[k] = typeof(Double);
+                            }
+                            else
+                            {
+                                args[k] = itemr2;
+                                argstype[k] = typeof(string);
+                            }
+
+                        }
+                    }
+                }
+                k++;
+            }
+            result[0] = args;
+            result[1] = argstype;
+            return result;
+        }
+
+        /// <summary>
+        /// 获得可用模板清单
+        /// </summary>
+        /// <returns></returns>
+        public static List<TemplateInfo> GetTemplates()
+        {
+            List<TemplateInfo> _List = new List<TemplateInfo>();
+
+            string[] directories = System.IO.Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/UI/"));
+            foreach (string item in directories)
+            {
+                _List.Add(TemplateInfo.GetTemplate(item));
+            }
+            return _List;
+        }
+
+        /// <summary>
+        /// 获得可用主题清单
+        /// </summary>
+        /// <returns></returns>
+        public static List<ThemeInfo> GetThemes(string tplfoldername)
+        {
+            List<ThemeInfo> _List = new List<ThemeInfo>();
+
+            string[] directories = System.IO.Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/UI/" + tplfoldername + "/Themes"));
+            foreach (string item in directories)
+            {
+                _List.Add(ThemeInfo.GetTheme(item));
+            }
+            return _List;
+        }
+
+        #endregion
+    }
+}

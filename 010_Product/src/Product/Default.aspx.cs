@@ -1,0 +1,30 @@
+using System.Web.UI;
+using System;
+using System.Web.UI.WebControls;
+using Lorvanex.Objects;
+using Lorvanex.Modules;
+
+public partial class Product_Default : Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+        int ID = 0;
+        ProductClassModel model = new ProductClassModel();
+        model.ID = 0;
+        model.Name = "产品列表";
+        model.PathName = "All";
+        model.Keywords = SiteConfig.Keywords;
+        model.Description = SiteConfig.Description;
+        model.ParentID = 0;
+        if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
+        {
+            ID = Convert.ToInt32(Request.QueryString["ID"]);
+        }
+        if (ID > 0)
+        {
+            model = ProductClass.SelectSingle(ID);
+        }
+        Response.Write(Template.Load(SiteConfig.Template, SiteConfig.Theme, "productlist.tpl", model));
+    }
+}

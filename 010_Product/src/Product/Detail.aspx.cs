@@ -1,0 +1,28 @@
+using System.Web.UI;
+using System;
+using System.Web.UI.WebControls;
+using Lorvanex.Objects;
+using Lorvanex.Modules;
+
+public partial class Product_Detail : Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        int ID = 0;
+        ProductModel model = new ProductModel();
+        model.ID = 0;
+        model.Name = "产品";
+        model.Keywords = SiteConfig.Keywords;
+        model.Description = SiteConfig.Description;
+        model.ClassID = 0;
+        if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
+        {
+            ID = Convert.ToInt32(Request.QueryString["ID"]);
+        }
+        if (ID > 0)
+        {
+            model = Product.SelectSingle(ID);
+        }
+        Response.Write(Template.Load(SiteConfig.Template, SiteConfig.Theme, "productdetail.tpl", model));
+    }
+}
