@@ -38,11 +38,11 @@ namespace Lorvanex.Modules
             Boolean result = false;
             if (path != null && path.Length > 0)
             {
-                if (File.Exists(path + "\\info.xml"))
+                if (File.Exists(path + "/info.xml"))
                 {
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
-                    doc.Load(path + "\\info.xml");
+                    doc.Load(path + "/info.xml");
                     if (doc.HasChildNodes)
                     {
                         XmlNode node;

@@ -4,7 +4,7 @@ using System.Web.UI.WebControls;
 using Lorvanex.Objects;
 using Lorvanex.Modules;
 
-public partial class Product_Default : Page
+public partial class Product_Default : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -4,7 +4,7 @@ using System.Web.UI.WebControls;
 using Lorvanex.Objects;
 using Lorvanex.Modules;
 
-public partial class Product_Detail : Page
+public partial class Product_Detail : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

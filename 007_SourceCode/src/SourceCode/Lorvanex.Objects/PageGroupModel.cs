@@ -56,7 +56,7 @@ namespace Lorvanex.Objects
         }//end public string PathName
         public string Url
         {
-            get { return Lorvanex.Common.SiteConfig.BasePath + "PageGroup/" + PathName; }
+            get { return Lorvanex.Objects.SiteConfig.BasePath + "PageGroup/" + PathName; }
         }//end public string Url
 
 

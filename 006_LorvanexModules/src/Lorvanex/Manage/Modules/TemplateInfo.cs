@@ -39,13 +39,13 @@ namespace Lorvanex.Modules
             TemplateInfo tempinfo = new TemplateInfo();
             DirectoryInfo temdir = new DirectoryInfo(path);
             tempinfo.Folder = temdir.Name;
-            bool isExists = temdir.Exists && System.IO.File.Exists(path + "\\info.xml");
+            bool isExists = temdir.Exists && System.IO.File.Exists(path + "/info.xml");
             if (isExists && Directory.GetDirectories(path).Length>= 2) //检测后台设置文件存在
             {
                 tempinfo.Path = temdir.FullName;
                 XmlDocument tempxml = new XmlDocument();
                 tempxml.XmlResolver = null;
-                tempxml.Load(path + "\\info.xml");
+                tempxml.Load(path + "/info.xml");
                 if (tempxml.HasChildNodes)
                 {
                     tempinfo.Xml = tempxml.InnerXml;

@@ -43,12 +43,12 @@ namespace Lorvanex.Modules
             ThemeInfo themeinfo = new ThemeInfo();
             DirectoryInfo themedir = new DirectoryInfo(path);
             themeinfo.Folder = themedir.Name;
-            if (themedir.Exists && System.IO.File.Exists(path + "\\info.xml"))
+            if (themedir.Exists && System.IO.File.Exists(path + "/info.xml"))
             {
                 themeinfo.Path = themedir.FullName;
                 XmlDocument themexml = new XmlDocument();
                 themexml.XmlResolver = null;
-                themexml.Load(path + "\\info.xml");
+                themexml.Load(path + "/info.xml");
                 if (themexml.HasChildNodes)
                 {
                     themeinfo.Xml = themexml.InnerXml;

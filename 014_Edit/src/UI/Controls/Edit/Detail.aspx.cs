@@ -43,7 +43,7 @@ public partial class Admin_Modules_UI_Detail : System.Web.UI.Page
                 lbl_status.Text = (this.enabled) ? "使用中" : (t.Broken) ? "xml损坏或目录不完整" : "正常";
                 if (!t.Broken)
                 {
-                    DirectoryInfo di = new DirectoryInfo(t.Path + "\\Template");
+                    DirectoryInfo di = new DirectoryInfo(t.Path + "/Template");
                     FileInfo[] fi = di.GetFiles();
                     ddl_templatefiles.DataSource = fi;
                     ddl_templatefiles.DataBind();

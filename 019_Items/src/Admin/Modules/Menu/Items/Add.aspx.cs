@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorvanex.Objects;
+using Menu = Lorvanex.Objects.Menu;
 public partial class Admin_Modules_Menu_Items_Add : System.Web.UI.Page
 {
     public string link;
