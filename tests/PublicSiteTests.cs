@@ -1,0 +1,133 @@
+using System;
+using Xunit;
+
+namespace Lorvanex.Tests
+{
+    /// <summary>The public site, drawn by the template engine from data the tests write into the database.</summary>
+    public class PublicSiteTests
+    {
+        static long Insert(string sql)
+        {
+            return Convert.ToInt64(Site.Sql(sql + "; select last_insert_rowid()"));
+        }
+
+        static long ArticleClass(string name, long parent = 0)
+        {
+            return Insert("insert into ArticleClass (ArticleClass_Name, ArticleClass_PathName, ArticleClass_Keywords, ArticleClass_Description, ArticleClass_ParentID) values ('" + name + "', '" + name + "', '', '', " + parent + ")");
+        }
+
+        static long Article(string title, long classid)
+        {
+            return Insert("insert into Article (Article_Title, Article_FileName, Article_KeyWords, Article_Description, Article_Content, Article_ClassID, Article_Date) values ('" + title + "', '" + title + "', '', '', '<p>Text of " + title + "</p>', " + classid + ", '" + DateTime.Now + "')");
+        }
+
+        static long ProductClass(string name, long parent)
+        {
+            return Insert("insert into ProductClass (ProductClass_Name, ProductClass_PathName, ProductClass_Path, ProductClass_Keywords, ProductClass_Description, ProductClass_AttributeSet, ProductClass_ParentID) values ('" + name + "', '" + name + "', ',0,', '', '', '', " + parent + ")");
+        }
+
+        static long Product(string name, long classid)
+        {
+            return Insert("insert into Product (Product_Name, Product_FileName, Product_KeyWords, Product_Description, Product_Detail, Product_ClassID, Product_Date, Product_Price, Product_LinkTitle, Product_Number, Product_Properties, Product_PicSrc, Product_PicThumb) values ('" + name + "', '" + name + "', '', '', 'Detail of " + name + "', " + classid + ", '" + DateTime.Now + "', 12.5, '', 'N-" + name + "', '', '~/Upload/Product/Images/" + name + ".png', '~/Upload/Product/Thumbs/" + name + ".png')");
+        }
+
+        [Fact]
+        public void HomePageShowsSettingsMenuArticlesProductsAndFooter()
+        {
+            string title = Convert.ToString(Site.Sql("select Config_Title from config"));
+            Site.Sql("insert or ignore into MenuGroup (MenuGroup_ID, MenuGroup_Name, MenuGroup_Sign) values (1, 'Main', 'main')");
+            string item = Site.Unique("Item");
+            Insert("insert into Menu (Menu_GroupID, Menu_ParentID, Menu_Position, Menu_Title, Menu_Url, Menu_LinkID, Menu_LinkClass) values (1, 0, 0, '" + item + "', '~/page.aspx', '', '')");
+            string article = Site.Unique("Art"), product = Site.Unique("Prod");
+            Article(article, ArticleClass(Site.Unique("c")));
+            Product(product, 0);
+
+            string html = new Site().Get("Default.aspx");
+
+            Assert.Contains("<title>" + title, html);
+            Assert.Contains(">" + item + "</a>", html);
+            Assert.Contains(">" + article + "</a>", html);
+            Assert.Contains(">" + product + "</a>", html);
+            Assert.Contains("Powerby", html);
+        }
+
+        [Fact]
+        public void CustomPageByIdAndByFileAndGroupName()
+        {
+            string group = Site.Unique("grp"), file = Site.Unique("file");
+            long groupid = Insert("insert into PageGroup (PageGroup_Name, PageGroup_PathName) values ('" + group + "', '" + group + "')");
+            long id = Insert("insert into Page (Page_GroupID, Page_Title, Page_FileName, Page_KeyWords, Page_Description, Page_Content, Page_Date) values (" + groupid + ", 'About us', '" + file + "', '', '', 'We make {$config_NoSuchSetting} things', '" + DateTime.Now + "')");
+            var site = new Site();
+
+            Assert.Contains("<h2>About us</h2>", site.Get("page.aspx?ID=" + id));
+            Assert.Contains("<h2>About us</h2>", site.Get("page.aspx?Page=" + file.ToUpper() + "&Group=" + group));
+            Assert.Contains("<!--未找到系统参数：NoSuchSetting-->", site.Html);
+            Assert.Contains("<h2>NotFound</h2>", site.Get("page.aspx?ID=" + (id + 1000)));
+        }
+
+        [Fact]
+        public void ArticleListPagesTheClassArticles()
+        {
+            string name = Site.Unique("Class");
+            long classid = ArticleClass(name);
+            for (int i = 1; i <= 12; i++)
+                Article(name + "-a" + i.ToString("00"), classid);
+            var site = new Site();
+
+            string first = site.Get("Article/Default.aspx?ID=" + classid);
+            Assert.Contains("<h2>" + name + "</h2>", first);
+            Assert.Contains("Page 1 of 2", first);
+            Assert.Contains(name + "-a10<", first);
+            Assert.DoesNotContain(name + "-a11<", first);
+
+            string second = site.Get("Article/Default.aspx?ID=" + classid + "&Page=2");
+            Assert.Contains(name + "-a12<", second);
+            Assert.DoesNotContain(name + "-a01<", second);
+        }
+
+        [Fact]
+        public void ArticleDetailShowsTitleContentAndClassName()
+        {
+            string name = Site.Unique("Class"), title = Site.Unique("Title");
+            long id = Article(title, ArticleClass(name));
+
+            string html = new Site().Get("Article/Detail.Aspx?ID=" + id);
+
+            Assert.Contains("<h2>" + title + "</h2>", html);
+            Assert.Contains("<p>Text of " + title + "</p>", html);
+            Assert.Contains("Class: " + name, html);
+        }
+
+        [Fact]
+        public void ProductListIncludesChildClassProducts()
+        {
+            string name = Site.Unique("Tools");
+            long parent = ProductClass(name, 0), child = ProductClass(Site.Unique("Saws"), parent);
+            string own = Site.Unique("Hammer"), childs = Site.Unique("Saw"), other = Site.Unique("Other");
+            Product(own, parent);
+            Product(childs, child);
+            Product(other, ProductClass(Site.Unique("Else"), 0));
+
+            string html = new Site().Get("Product/Default.aspx?ID=" + parent);
+
+            Assert.Contains("<h2>" + name + "</h2>", html);
+            Assert.Contains(">" + own + "</a>", html);
+            Assert.Contains(">" + childs + "</a>", html);
+            Assert.DoesNotContain(other, html);
+        }
+
+        [Fact]
+        public void ProductDetailShowsItsPicture()
+        {
+            string name = Site.Unique("Drill");
+            long id = Product(name, 0);
+
+            string html = new Site().Get("Product/Detail.aspx?ID=" + id);
+
+            Assert.Contains("<h2>" + name + "</h2>", html);
+            Assert.Contains("N-" + name, html);
+            Assert.Contains("12.5", html);
+            Assert.Contains("<a href=\"/Upload/Product/Images/" + name + ".png\"><img src=\"/Upload/Product/Thumbs/" + name + ".png\"", html);
+        }
+    }
+}

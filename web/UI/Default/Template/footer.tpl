@@ -1,0 +1,3 @@
+<p class="copyright">{$config_SiteCopyRight}</p>
+</body>
+</html>

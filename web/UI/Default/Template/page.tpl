@@ -1,0 +1,4 @@
+{$tpl_header.tpl}
+<h2>{$base.Title}</h2>
+<div class="content">{$base.Content}</div>
+{$tpl_footer.tpl}
