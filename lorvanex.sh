@@ -23,7 +23,7 @@ serve() {
     echo $! > run/mono.pid
     nginx -p "$ROOT/" -c conf/nginx.conf
     for i in $(seq 1 60); do
-        curl -s -o /dev/null http://localhost:8080/Default.aspx && return 0
+        curl -sf -o /dev/null http://localhost:8080/Default.aspx && return 0
         sleep 1
     done
     echo "the site did not answer; see run/mono.log" >&2

@@ -92,13 +92,13 @@ namespace Lorvanex.Tests
         public static Site SignedIn()
         {
             var site = new Site();
-            site.Get("Admin/Login.aspx");
             site.SignIn("admin", "admin888");
             return site;
         }
 
         public string SignIn(string name, string password)
         {
+            Get("Admin/Login.aspx");
             return PostBack(new Dictionary<string, string> { { "username", name }, { "password", password } }, "btn_Login");
         }
 
