@@ -53,7 +53,7 @@ namespace Lorvanex.Tests
                     form.Add(Pair(Attr(m.Groups[1].Value, "name"), Attr(chosen.Value, "value")));
             }
             foreach (Match m in Regex.Matches(Html, @"<textarea\b([^>]*)>([\s\S]*?)</textarea>", RegexOptions.IgnoreCase))
-                form.Add(Pair(Attr(m.Groups[1].Value, "name"), HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'))));
+                form.Add(Pair(Attr(m.Groups[1].Value, "name"), HttpUtility.HtmlDecode(m.Groups[2].Value.Trim('\r', '\n', '\t'))));
             foreach (var field in fields)
             {
                 string name = FieldName(field.Key);
@@ -71,6 +71,21 @@ namespace Lorvanex.Tests
             Url = new Uri(new Uri(Url), HttpUtility.HtmlDecode(action)).ToString();
             Html = client.PostAsync(Url, content).Result.Content.ReadAsStringAsync().Result;
             return Html;
+        }
+
+        /// <summary>Fills in an admin add page and saves it; returns the new item's ID, or 0 with the page's message.</summary>
+        public int Add(string path, Dictionary<string, string> fields, IEnumerable<KeyValuePair<string, byte[]>> files = null)
+        {
+            Get(path);
+            Match m = Regex.Match(PostBack(fields, "btn_Submit", files), @"Detail\.Aspx\?ID=(\d+)");
+            return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+        }
+
+        /// <summary>Opens an admin detail page and saves it with the given fields.</summary>
+        public string Edit(string path, int id, Dictionary<string, string> fields)
+        {
+            Get(path + "?ID=" + id);
+            return PostBack(fields);
         }
 
         /// <summary>The full name of the control whose ID ends with the given one.</summary>

@@ -287,6 +287,8 @@ namespace Lorvanex.Objects
         /// </summary>
         public static ArticleModel Add(ArticleModel article)
         {
+            if (CheckExistTitleOrFileName(article.ID, article.ClassID, article.Title, article.FileName))
+                return article;
             cmd.CommandText = "Insert Into [Article] (Article_Title,Article_FileName,Article_KeyWords,Article_Description,Article_Content,Article_ClassID,Article_Date)" + "Values(?, ?, ?, ?, ?, " + article.ClassID + ", ?) ";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@title", article.Title);

@@ -15,8 +15,11 @@ public partial class Admin_Modules_Article_Items_Add : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         btn_Submit.Command += new System.Web.UI.WebControls.CommandEventHandler(btn_Submit_Command);
-        lst_ClassID.DataSource = ArticleClass.Select();
-        lst_ClassID.DataBind();
+        if (!IsPostBack)
+        {
+            lst_ClassID.DataSource = ArticleClass.Select();
+            lst_ClassID.DataBind();
+        }
     }
 
     protected void btn_Submit_Command(Object sender, System.Web.UI.WebControls.CommandEventArgs e)
@@ -35,7 +38,7 @@ public partial class Admin_Modules_Article_Items_Add : System.Web.UI.Page
             pan_redirect.Visible = true;
             return;
         }
-        else if (Lorvanex.Objects.Page.CheckExistTitleOrFileName(modelitem.ID, modelitem.ClassID, modelitem.Title, modelitem.FileName))
+        else if (Article.CheckExistTitleOrFileName(modelitem.ID, modelitem.ClassID, modelitem.Title, modelitem.FileName))
         {
             DisplayMessage(true, "添加文章：" + modelitem.Title + "　失败，同组中已包含同类标题或文件名!");
             return;

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Admin/Common/MasterPage.Master" Inherits="Admin_Modules_DIYPage_Page_Detail" ValidateRequest="false" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<h2>编辑页面</h2>
+<asp:Panel ID="pan_message" runat="server" Visible="false"><p class="message"><asp:Label ID="lbl_message" runat="server" /></p></asp:Panel>
+<asp:Panel ID="pan_editor" runat="server">
+<asp:HiddenField ID="hid_ID" runat="server" />
+<table>
+  <tr><td>标题：</td><td><asp:TextBox ID="txt_Title" runat="server" /></td></tr>
+  <tr><td>页面组：</td><td><asp:DropDownList ID="lst_GroupID" runat="server" DataTextField="Name" DataValueField="ID" /></td></tr>
+  <tr><td>文件名：</td><td><asp:TextBox ID="txt_FileName" runat="server" /></td></tr>
+  <tr><td>关键词：</td><td><asp:TextBox ID="txt_Keywords" runat="server" /></td></tr>
+  <tr><td>描述：</td><td><asp:TextBox ID="txt_Description" runat="server" TextMode="MultiLine" Rows="3" /></td></tr>
+  <tr><td>内容：</td><td><FCKeditorV2:FCKeditor ID="fck_Content" runat="server" /></td></tr>
+  <tr><td></td><td><asp:Button ID="btn_Submit" runat="server" Text="保存" /></td></tr>
+</table>
+</asp:Panel>
+</asp:Content>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" MasterPageFile="~/Admin/Common/MasterPage.Master" Inherits="Admin_Modules_Product_Product_Add" ValidateRequest="false" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<h2>添加产品</h2>
+<asp:Panel ID="pan_message" runat="server" Visible="false"><p class="message"><asp:Label ID="lbl_message" runat="server" /></p></asp:Panel>
+<asp:Panel ID="pan_redirect" runat="server" Visible="false"><p class="message">已保存：<a href="<%= link %>">打开编辑</a></p></asp:Panel>
+<asp:Panel ID="pan_editor" runat="server">
+<table>
+  <tr><td>名称：</td><td><asp:TextBox ID="txt_Name" runat="server" /></td></tr>
+  <tr><td>分类：</td><td><asp:DropDownList ID="lst_ClassID" runat="server" /></td></tr>
+  <tr><td>文件名：</td><td><asp:TextBox ID="txt_FileName" runat="server" /></td></tr>
+  <tr><td>链接标题：</td><td><asp:TextBox ID="txt_LinkTitle" runat="server" /></td></tr>
+  <tr><td>编号：</td><td><asp:TextBox ID="txt_Number" runat="server" /></td></tr>
+  <tr><td>价格：</td><td><asp:TextBox ID="txt_Price" runat="server" Text="0" /></td></tr>
+  <tr><td>关键词：</td><td><asp:TextBox ID="txt_Keywords" runat="server" /></td></tr>
+  <tr><td>描述：</td><td><asp:TextBox ID="txt_Description" runat="server" TextMode="MultiLine" Rows="3" /></td></tr>
+  <tr><td>图片：</td><td><asp:FileUpload ID="fu_Pic" runat="server" /></td></tr>
+  <tr><td>详细：</td><td><FCKeditorV2:FCKeditor ID="fck_Detail" runat="server" /></td></tr>
+  <tr><td></td><td><asp:Button ID="btn_Submit" runat="server" Text="保存" /></td></tr>
+</table>
+</asp:Panel>
+</asp:Content>
