@@ -117,13 +117,22 @@ namespace Lorvanex.Tests
             return PostBack(new Dictionary<string, string> { { "username", name }, { "password", password } }, "btn_Login");
         }
 
+        /// <summary>The test database, in the site root that the tests are served from.</summary>
+        public static string DatabasePath
+        {
+            get
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "lorvanex.sh")))
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                return Path.Combine(dir, "run/test-site/App_Data/lorvanex.db");
+            }
+        }
+
         /// <summary>Runs SQL on the test database; returns the first column of the first row.</summary>
         public static object Sql(string sql)
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "lorvanex.sh")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            using (var db = new SqliteConnection("Data Source=" + Path.Combine(dir, "run/test-site/App_Data/lorvanex.db") + ";Default Timeout=30"))
+            using (var db = new SqliteConnection("Data Source=" + DatabasePath + ";Default Timeout=30"))
             {
                 db.Open();
                 using (var cmd = db.CreateCommand())
