@@ -16,7 +16,6 @@ serve() {
     mkdir -p run /tmp/lorvanex-nginx
     chmod 777 /tmp/lorvanex-nginx
     [ -f "$site/App_Data/lorvanex.db" ] || sqlite3 "$site/App_Data/lorvanex.db" < web/App_Data/schema.sql
-    chmod -R a+rwX "$site/App_Data" "$site/Upload"
     ln -sfn "$(cd "$site" && pwd)" run/site
     nohup fastcgi-mono-server4 /applications=/:"$ROOT/run/site/" /socket=tcp:127.0.0.1:9001 \
         > run/mono.log 2>&1 &

@@ -129,5 +129,32 @@ namespace Lorvanex.Tests
             Assert.Contains("12.5", html);
             Assert.Contains("<a href=\"/Upload/Product/Images/" + name + ".png\"><img src=\"/Upload/Product/Thumbs/" + name + ".png\"", html);
         }
+
+        [Fact]
+        public void TemplateEngineNestsFilesStopsSelfInclusionAndAddsFooterWithoutBody()
+        {
+            string ui = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(Site.DatabasePath)), "UI/Rules/");
+            System.IO.Directory.CreateDirectory(ui + "Template");
+            System.IO.Directory.CreateDirectory(ui + "Themes/Plain");
+            System.IO.File.WriteAllText(ui + "info.xml", "<info><name>Rules</name></info>");
+            System.IO.File.WriteAllText(ui + "Themes/Plain/info.xml", "<info><name>Plain</name></info>");
+            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n");
+            System.IO.File.WriteAllText(ui + "Template/outer.tpl", "outer {$tpl_inner.tpl}");
+            System.IO.File.WriteAllText(ui + "Template/inner.tpl", "inner");
+            System.IO.File.WriteAllText(ui + "Template/self.tpl", "{$tpl_self.tpl}");
+            var admin = Site.SignedIn();
+            admin.Get("Admin/Modules/UI/Detail.aspx?Folder=Rules&Action=Enable&Theme=Plain");
+            try
+            {
+                string html = new Site().Get("Default.aspx");
+                Assert.Contains("<p>outer inner</p>", html);
+                Assert.Contains("<!--RepeatTplFile:self.tpl-->", html);
+                Assert.EndsWith("LorvaNex V0.9.0</a></div>", html);
+            }
+            finally
+            {
+                admin.Get("Admin/Modules/UI/Detail.aspx?Folder=Default&Action=Enable&Theme=Default");
+            }
+        }
     }
 }
