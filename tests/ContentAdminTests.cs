@@ -37,6 +37,18 @@ namespace Lorvanex.Tests
         }
 
         [Fact]
+        public void ArticleClassListPagesOnPostBack()
+        {
+            string name = Site.Unique("Paged");
+            for (int i = 1; i <= 25; i++)
+                Site.Sql("insert into ArticleClass (ArticleClass_Name, ArticleClass_PathName, ArticleClass_Keywords, ArticleClass_Description, ArticleClass_ParentID, ArticleClass_Position) values ('" + name + i.ToString("00") + "', '" + name + i + "', '', '', 0, 1000)");
+            var site = Site.SignedIn();
+            Assert.DoesNotContain(name + "25<", site.Get("Admin/Modules/Article/Classes/Default.aspx"));
+            string next = System.Text.RegularExpressions.Regex.Match(site.Html, @"__doPostBack\(&#39;([^&]+)&#39;").Groups[1].Value;
+            Assert.Contains(name + "25<", site.PostBack(F("__EVENTTARGET", next), null));
+        }
+
+        [Fact]
         public void ArticlesAddIntoClassEditRefuseDuplicateFileNameDelete()
         {
             var site = Site.SignedIn();

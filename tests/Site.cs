@@ -60,8 +60,8 @@ namespace Lorvanex.Tests
                 form.RemoveAll(p => p.Key == name);
                 form.Add(Pair(name, field.Value));
             }
-            string buttonName = FieldName(button);
-            form.Add(Pair(buttonName, "submit"));
+            if (button != null)
+                form.Add(Pair(FieldName(button), "submit"));
             var content = new MultipartFormDataContent();
             foreach (var p in form)
                 content.Add(new StringContent(p.Value), p.Key);

@@ -99,6 +99,7 @@ public class Admin_Modules_Article_Classes_Default : System.Web.UI.Page
     protected void grid_List_PageIndexChanged(object sender, DataGridPageChangedEventArgs e)
     {
         ((DataGrid)sender).CurrentPageIndex = e.NewPageIndex;
+        ((DataGrid)sender).DataSource = GetChildClass(Convert.ToInt32(Request.QueryString["ParentID"]));
         ((DataGrid)sender).DataBind();
     }
 }

@@ -91,6 +91,7 @@ public partial class Admin_Modules_Product_ProductClass_Default : System.Web.UI.
 	protected void grid_PageList_PageIndexChanged(object sender, DataGridPageChangedEventArgs e)
 	{
 		((DataGrid)sender).CurrentPageIndex = e.NewPageIndex;
+		((DataGrid)sender).DataSource = GetChildClass(Convert.ToInt32(Request.QueryString["ParentID"]));
 		((DataGrid)sender).DataBind();
 	} 
 }
