@@ -10,25 +10,17 @@ namespace Lorvanex.Tests
     /// <summary>Menu groups and items, product classes and products, through the admin pages.</summary>
     public class CatalogAdminTests
     {
-        static Dictionary<string, string> F(params string[] pairs)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                d[pairs[i]] = pairs[i + 1];
-            return d;
-        }
-
         [Fact]
         public void MenuGroupsAddEditRefuseDuplicateSignDelete()
         {
             var site = Site.SignedIn();
             const string path = "Admin/Modules/Menu/Groups/";
             string name = Site.Unique("Menu"), sign = Site.Unique("sign");
-            int id = site.Add(path + "Add.aspx", F("txt_Name", name, "txt_Sign", sign));
+            int id = site.Add(path + "Add.aspx", Site.Fields("txt_Name", name, "txt_Sign", sign));
             Assert.True(id > 0);
-            Assert.Equal(0, site.Add(path + "Add.aspx", F("txt_Name", Site.Unique("Other"), "txt_Sign", sign)));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", Site.Unique("Other"), "txt_Sign", sign)));
             Assert.Contains("失败，包含同类名称或标识!", site.Html);
-            Assert.Contains("已成功编辑菜单组：" + name + "-2!", site.Edit(path + "Detail.aspx", id, F("txt_Name", name + "-2")));
+            Assert.Contains("已成功编辑菜单组：" + name + "-2!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Name", name + "-2")));
             Assert.Contains(">" + name + "-2</a>", site.Get(path + "Default.aspx"));
             Assert.Contains("已成功删除ID为" + id + "的功能页组！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
             Assert.DoesNotContain(name, site.Html);
@@ -41,20 +33,20 @@ namespace Lorvanex.Tests
             var site = Site.SignedIn();
             const string path = "Admin/Modules/Menu/Items/";
             string top = Site.Unique("Top"), sub = Site.Unique("Sub");
-            int topid = site.Add(path + "Add.aspx", F("txt_Title", top, "txt_Url", "~/page.aspx?ID=1", "ddl_GroupID", "1"));
-            int subid = site.Add(path + "Add.aspx", F("txt_Title", sub, "txt_Url", "~/Default.aspx", "ddl_GroupID", "1"));
+            int topid = site.Add(path + "Add.aspx", Site.Fields("txt_Title", top, "txt_Url", "~/page.aspx?ID=1", "ddl_GroupID", "1"));
+            int subid = site.Add(path + "Add.aspx", Site.Fields("txt_Title", sub, "txt_Url", "~/Default.aspx", "ddl_GroupID", "1"));
             Assert.True(topid > 0 && subid > 0);
             string home = new Site().Get("Default.aspx");
             Assert.Contains("<a href=\"/page.aspx?ID=1\" id=\"\" class=\"\">" + top + "</a>", home);
             Assert.Contains(">" + sub + "</a>", home);
 
-            Assert.Contains("已成功编辑菜单：" + sub + "!", site.Edit(path + "Detail.aspx", subid, F("ddl_ParentID", topid.ToString())));
+            Assert.Contains("已成功编辑菜单：" + sub + "!", site.Edit(path + "Detail.aspx", subid, Site.Fields("ddl_ParentID", topid.ToString())));
             Assert.Contains("selected=\"selected\" value=\"" + topid + "\"", site.Html);
 
             Assert.Contains("已成功复制ID为" + topid + "的功能页！", site.Get(path + "Default.aspx?Action=CopyItem&ID=" + topid));
             Assert.Contains(">" + top + " Copy</a>", site.Get(path + "Default.aspx?GroupID=1"));
 
-            Assert.Equal(0, site.Add(path + "Add.aspx", F("txt_Title", top, "txt_Url", "~/page.aspx?ID=1", "ddl_GroupID", "1")));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Title", top, "txt_Url", "~/page.aspx?ID=1", "ddl_GroupID", "1")));
             Assert.Contains("同组中已包含同类标题及链接!", site.Html);
 
             Assert.Contains("已成功删除ID为" + subid + "的功能页！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + subid));
@@ -67,11 +59,11 @@ namespace Lorvanex.Tests
             var site = Site.SignedIn();
             const string path = "Admin/Modules/Product/ProductClass/";
             string name = Site.Unique("Tools");
-            int parent = site.Add(path + "Add.aspx", F("txt_Name", name, "txt_PathName", name));
-            int child = site.Add(path + "Add.aspx", F("txt_Name", name + "-saws", "txt_PathName", name + "-saws", "lst_ClassID", parent.ToString()));
+            int parent = site.Add(path + "Add.aspx", Site.Fields("txt_Name", name, "txt_PathName", name));
+            int child = site.Add(path + "Add.aspx", Site.Fields("txt_Name", name + "-saws", "txt_PathName", name + "-saws", "lst_ClassID", parent.ToString()));
             Assert.True(parent > 0 && child > 0);
             Assert.Contains(name + "-saws</a>", site.Get(path + "Default.aspx?ParentID=" + parent));
-            Assert.Contains("已成功编辑产品分类：" + name + "-blades!", site.Edit(path + "Detail.aspx", child, F("txt_Name", name + "-blades")));
+            Assert.Contains("已成功编辑产品分类：" + name + "-blades!", site.Edit(path + "Detail.aspx", child, Site.Fields("txt_Name", name + "-blades")));
             Assert.Contains("<h2>" + name + "-blades</h2>", new Site().Get("Product/Default.aspx?ID=" + child));
             Assert.Contains("已成功删除ID为" + child + "的产品分类！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + child));
             Assert.DoesNotContain(name + "-blades", site.Html);
@@ -83,7 +75,7 @@ namespace Lorvanex.Tests
             var site = Site.SignedIn();
             const string path = "Admin/Modules/Product/Product/";
             string classname = Site.Unique("Cls");
-            int classid = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", F("txt_Name", classname, "txt_PathName", classname));
+            int classid = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname, "txt_PathName", classname));
             byte[] png;
             using (var picture = new Bitmap(400, 300))
             using (var stream = new MemoryStream())
@@ -93,7 +85,7 @@ namespace Lorvanex.Tests
                 png = stream.ToArray();
             }
             string name = Site.Unique("Lamp");
-            int id = site.Add(path + "Add.aspx", F("txt_Name", name, "txt_FileName", name, "txt_Number", "L-1", "txt_Price", "12.5", "lst_ClassID", classid.ToString()),
+            int id = site.Add(path + "Add.aspx", Site.Fields("txt_Name", name, "txt_FileName", name, "txt_Number", "L-1", "txt_Price", "12.5", "lst_ClassID", classid.ToString()),
                 new[] { new KeyValuePair<string, byte[]>("fu_Pic", png) });
             Assert.True(id > 0);
 
@@ -107,10 +99,10 @@ namespace Lorvanex.Tests
             using (var thumb = Image.FromFile(Path.Combine(root, pic.Groups[2].Value)))
                 Assert.True(thumb.Width <= width && thumb.Height <= height && thumb.Width > 0);
 
-            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, F("txt_Price", "20")));
+            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20")));
             Assert.Contains("Price: 20<", new Site().Get("Product/Detail.aspx?ID=" + id));
 
-            Assert.Equal(0, site.Add(path + "Add.aspx", F("txt_Name", Site.Unique("Other"), "txt_FileName", name, "lst_ClassID", classid.ToString())));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", Site.Unique("Other"), "txt_FileName", name, "lst_ClassID", classid.ToString())));
             Assert.Contains("该分类下已存在同文件名产品!", site.Html);
 
             Assert.Contains("已成功删除ID为" + id + "的产品！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));

@@ -7,21 +7,13 @@ namespace Lorvanex.Tests
     /// <summary>Site settings, app parameters, templates and themes, through the admin pages.</summary>
     public class SettingsAdminTests
     {
-        static Dictionary<string, string> F(params string[] pairs)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                d[pairs[i]] = pairs[i + 1];
-            return d;
-        }
-
         [Fact]
         public void SiteSettingsChangeTitleAndThumbnailSize()
         {
             var site = Site.SignedIn();
             string title = Site.Unique("Site");
             site.Get("Admin/Modules/Config/Default.aspx");
-            Assert.Contains("配置信息已更新！", site.PostBack(F("txt_Title", title, "txt_ProductThumbWidth", "100")));
+            Assert.Contains("配置信息已更新！", site.PostBack(Site.Fields("txt_Title", title, "txt_ProductThumbWidth", "100")));
             Assert.Contains("value=\"" + title + "\"", site.Html);
             Assert.Equal(100L, Site.Sql("select Product_Thumb_Width from config"));
             Assert.Contains("<title>" + title, new Site().Get("Default.aspx"));
@@ -32,17 +24,17 @@ namespace Lorvanex.Tests
         {
             var site = Site.SignedIn();
             const string path = "Admin/Modules/AppParameter/";
-            int id = site.Add(path + "Add.aspx", F("txt_Name", "Welcome", "txt_Content", "Hello visitors"));
+            int id = site.Add(path + "Add.aspx", Site.Fields("txt_Name", "Welcome", "txt_Content", "Hello visitors"));
             Assert.True(id > 0);
             Assert.Contains("<p class=\"welcome\">Hello visitors</p>", new Site().Get("Default.aspx"));
 
             site.Get(path + "Detail.aspx?ID=" + id);
-            site.PostBack(F(), "btn_Html");
-            Assert.Contains("已成功编辑参数：Welcome!", site.PostBack(F("fck_Content", "<b>Big welcome</b>")));
+            site.PostBack(Site.Fields(), "btn_Html");
+            Assert.Contains("已成功编辑参数：Welcome!", site.PostBack(Site.Fields("fck_Content", "<b>Big welcome</b>")));
             Assert.Equal("html", Site.Sql("select AppParameter_Type from AppParameter where AppParameter_ID = " + id));
             Assert.Contains("<p class=\"welcome\"><b>Big welcome</b></p>", new Site().Get("Default.aspx"));
 
-            Assert.Equal(0, site.Add(path + "Add.aspx", F("txt_Name", "Welcome", "txt_Content", "again")));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", "Welcome", "txt_Content", "again")));
             Assert.Contains("失败，已包含同名参数!", site.Html);
 
             site.Get(path + "Default.aspx?Action=DelItem&ID=" + id);

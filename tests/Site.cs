@@ -143,6 +143,15 @@ namespace Lorvanex.Tests
             }
         }
 
+        /// <summary>Form fields from pairs of control ID and value.</summary>
+        public static Dictionary<string, string> Fields(params string[] pairs)
+        {
+            var fields = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2)
+                fields[pairs[i]] = pairs[i + 1];
+            return fields;
+        }
+
         /// <summary>A name no other test uses.</summary>
         public static string Unique(string prefix)
         {
