@@ -27,39 +27,6 @@ namespace Lorvanex.Objects
             groupdefault = false;
         }//end public PageModel()
 
-        public string GetValue(string attname)
-        {
-            string result = "";
-            switch (attname.ToLower())
-            {
-                case "id":
-                    result = ID.ToString();
-                    break;
-                case "groupid":
-                    result = GroupID.ToString();
-                    break;
-                case "date":
-                    result = Date.ToString("yyyy年MM月dd日");
-                    break;
-                case "filename":
-                    result = FileName;
-                    break;
-                case "keywords":
-                    result = Keywords;
-                    break;
-                case "description":
-                    result = Description;
-                    break;
-                case "content":
-                    result = Content;
-                    break;
-                default:
-                    result = Title;
-                    break;
-            }
-            return result;
-        }//end public string GetValue(string attname)
-
         public int ID
         {
             get { return id; }
