@@ -99,10 +99,13 @@ namespace Lorvanex.Tests
             using (var thumb = Image.FromFile(Path.Combine(root, pic.Groups[2].Value)))
                 Assert.True(thumb.Width <= width && thumb.Height <= height && thumb.Width > 0);
 
-            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20")));
+            int other = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname + "b", "txt_PathName", classname + "b"));
+            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString())));
             Assert.Contains("Price: 20<", new Site().Get("Product/Detail.aspx?ID=" + id));
+            Assert.Contains(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + other));
+            Assert.DoesNotContain(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + classid));
 
-            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", Site.Unique("Other"), "txt_FileName", name, "lst_ClassID", classid.ToString())));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", Site.Unique("Other"), "txt_FileName", name, "lst_ClassID", other.ToString())));
             Assert.Contains("该分类下已存在同文件名产品!", site.Html);
 
             Assert.Contains("已成功删除ID为" + id + "的产品！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));

@@ -59,6 +59,9 @@ namespace Lorvanex.Tests
 
             Assert.Contains("启用主题成功", site.Get(path + "Detail.aspx?Folder=Default&Action=Enable&Theme=Dark"));
             Assert.Equal("Dark", Site.Sql("select Config_Theme from config"));
+            string home = new Site().Get("Default.aspx");
+            Assert.Contains("href=\"/UI/Default/Themes/Dark/style.css\"", home);
+            Assert.DoesNotContain("Themes/Default/style.css", home);
             site.Get(path + "Detail.aspx?Folder=Default&Action=Enable&Theme=Default");
             Assert.Equal("Default", Site.Sql("select Config_Theme from config"));
 

@@ -5,6 +5,7 @@
 <meta name="keywords" content="{$config_SiteKeywords}" />
 <meta name="description" content="{$config_SiteDescription}" />
 <title>{$config_SiteTitle}{$config_SiteTitleExtends}</title>
+<link rel="stylesheet" href="{$config_themepath}style.css" />
 </head>
 <body>
 <h1><a href="{$config_basepath}Default.aspx">{$config_SiteTitle}</a></h1>

@@ -399,7 +399,7 @@ namespace Lorvanex.Objects
             bool result = false;
             if (!CheckExistFileName(product.ID, product.ClassID, product.FileName))
             {
-                cmd.CommandText = "Update [Product] Set Product_Name=?,Product_FileName = ?,Product_KeyWords = ?,Product_Description = ?,Product_Detail = ?,Product_Price = ?,Product_LinkTitle = ?,Product_Number = ?,Product_Properties = ?,Product_PicSrc = ?,Product_PicThumb = ? where Product_ID = " + product.ID;
+                cmd.CommandText = "Update [Product] Set Product_Name=?,Product_FileName = ?,Product_KeyWords = ?,Product_Description = ?,Product_Detail = ?,Product_Price = ?,Product_LinkTitle = ?,Product_Number = ?,Product_Properties = ?,Product_PicSrc = ?,Product_PicThumb = ?,Product_ClassID = " + product.ClassID + " where Product_ID = " + product.ID;
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@name", product.Name);
                 cmd.Parameters.AddWithValue("@filename", product.FileName);
