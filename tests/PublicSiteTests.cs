@@ -138,7 +138,7 @@ namespace Lorvanex.Tests
             System.IO.Directory.CreateDirectory(ui + "Themes/Plain");
             System.IO.File.WriteAllText(ui + "info.xml", "<info><name>Rules</name></info>");
             System.IO.File.WriteAllText(ui + "Themes/Plain/info.xml", "<info><name>Plain</name></info>");
-            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n");
+            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n[{$tpl_inner.tpl}|{$tpl_outer.tpl}]\n<q>{$data_querystring_q}</q>\n{$class_x_Lorvanex.Objects.Page.NoSuchMethod()}\n");
             System.IO.File.WriteAllText(ui + "Template/outer.tpl", "outer {$tpl_inner.tpl}");
             System.IO.File.WriteAllText(ui + "Template/inner.tpl", "inner");
             System.IO.File.WriteAllText(ui + "Template/self.tpl", "{$tpl_self.tpl}");
@@ -146,8 +146,10 @@ namespace Lorvanex.Tests
             admin.Get("Admin/Modules/UI/Detail.aspx?Folder=Rules&Action=Enable&Theme=Plain");
             try
             {
-                string html = new Site().Get("Default.aspx");
+                string html = new Site().Get("Default.aspx?q=" + Uri.EscapeDataString("{$getvalue_Lorvanex.Objects.Page.NoSuch()}"));
                 Assert.Contains("<p>outer inner</p>", html);
+                Assert.Contains("[inner|outer inner]", html);
+                Assert.Contains("<q>&#123;$getvalue_Lorvanex.Objects.Page.NoSuch()}</q>", html);
                 Assert.Contains("<!--RepeatTplFile:self.tpl-->", html);
                 Assert.EndsWith("LorvaNex V0.9.0</a></div>", html);
             }

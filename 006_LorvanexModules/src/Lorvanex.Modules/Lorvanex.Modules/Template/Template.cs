@@ -65,7 +65,7 @@ namespace Lorvanex.Modules
             if (filepath == "" || filepath == null) { filepath = "|"; }
             filepath = filepath.ToLower();
             //箭筏模版文件内容处理标签
-            MatchCollection mc = Regex.Matches(source, @"(?<=\{\$" + "tpl_" + @")(.*\..*)(?=\})", RegexOptions.IgnoreCase);
+            MatchCollection mc = Regex.Matches(source, @"(?<=\{\$" + "tpl_" + @")([^\}]*\.[^\}]*)(?=\})", RegexOptions.IgnoreCase);
             if (mc.Count > 0)
             {
                 foreach (Match item in mc)
@@ -213,12 +213,12 @@ namespace Lorvanex.Modules
             mc = Regex.Matches(source, @"(?<={\$data_querystring_)([a-zA-Z_\-\.0-9]*)(?=\})", RegexOptions.IgnoreCase);
             foreach (Match item in mc)
             {
-                source = source.Replace("{$data_querystring_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.QueryString[item.Value]));
+                source = source.Replace("{$data_querystring_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.QueryString[item.Value])?.Replace("{", "&#123;"));
             }
             mc = Regex.Matches(source, @"(?<=\{\$data_post_)([a-zA-Z_\-\.0-9]*)(?=\})", RegexOptions.IgnoreCase);
             foreach (Match item in mc)
             {
-                source = source.Replace("{$data_post_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.Form[item.Value]));
+                source = source.Replace("{$data_post_" + item.Value + "}", HttpUtility.HtmlEncode(HttpContext.Current.Request.Form[item.Value])?.Replace("{", "&#123;"));
             }
             return source;
         }
@@ -351,7 +351,7 @@ namespace Lorvanex.Modules
                     }
                 }
                 //根据返回的类对象进行判断
-                PropertyInfo[] ps = obj.GetType().GetProperties();
+                PropertyInfo[] ps = obj == null ? new PropertyInfo[0] : obj.GetType().GetProperties();
                 foreach (PropertyInfo p in ps)
                 {
                     source = source.Replace("{$object_" + item.Groups["obj"].Value + "." + p.Name + "}", p.GetValue(obj,null).ToString());
