@@ -49,6 +49,11 @@ namespace Lorvanex.Tests
             Assert.Contains(">" + article + "</a>", html);
             Assert.Contains(">" + product + "</a>", html);
             Assert.Contains("Powerby", html);
+
+            // visitors at the same time: each page still gets its own rows
+            string[] pages = new string[32];
+            System.Threading.Tasks.Parallel.For(0, pages.Length, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = 8 }, i => pages[i] = new Site().Get("Default.aspx"));
+            Assert.All(pages, page => Assert.Contains(">" + product + "</a>", page));
         }
 
         [Fact]

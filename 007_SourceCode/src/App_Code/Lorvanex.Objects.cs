@@ -230,6 +230,7 @@ namespace Lorvanex.Objects
 		/// <returns>属性值</returns>
 		public static string GetColumnValue(int menugroupid,string column)
 		{
+			lock (db) {
 			string returnvalue="";
 			string columnname ;
 			switch (column.ToLower())
@@ -259,6 +260,7 @@ namespace Lorvanex.Objects
 			}
 			return returnvalue;
 
+			}
 		}
 		/// <summary>
 		/// 根据传进来的菜单组ID查找菜单组
@@ -267,6 +269,7 @@ namespace Lorvanex.Objects
 		/// <returns>查找到的菜单组对象，失败返回空对象</returns>
 		public static MenuGroupModel SelectSingle(int menugroupid)
 		{
+			lock (db) {
 			cmd.CommandText = "Select Top 1 * From [MenuGroup] where MenuGroup_ID = "+ menugroupid;
 			IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
 			MenuGroupModel returnvalue;
@@ -285,6 +288,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 根据传进来的菜单组查找菜单组
@@ -293,6 +297,7 @@ namespace Lorvanex.Objects
 		/// <returns>查找到的菜单组对象，失败返回空对象</returns>
 		public static MenuGroupModel SelectSingle(string groupname)
 		{
+			lock (db) {
 			cmd.CommandText = "Select Top 1 * From [MenuGroup] where MenuGroup_Name = '"+ (groupname == null ? "" : groupname.Replace("'","''"))+"'";
 			IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
 			MenuGroupModel returnvalue;
@@ -311,6 +316,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 获取最后一个菜单组对象，如果不存在，返回空对象
@@ -320,6 +326,7 @@ namespace Lorvanex.Objects
 		/// </remarks>
 		public static MenuGroupModel SelectSingle()
 		{
+			lock (db) {
 			cmd.CommandText = "Select Top 1 * From [MenuGroup] order by MenuGroup_ID Desc";
 			IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
 			MenuGroupModel returnvalue;
@@ -338,6 +345,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 查询所有的菜单组，返回菜单组列表
@@ -345,6 +353,7 @@ namespace Lorvanex.Objects
 		/// <returns>菜单组列表</returns>
 		public static MenuGroupModel[] Select()
 		{
+			lock (db) {
 			//首先查询所有的有效菜单的个数
 			cmd.CommandText = "Select count(*) From [MenuGroup]";
 			MenuGroupModel[] returnvalue = new MenuGroupModel[Convert.ToInt32(cmd.ExecuteScalar())];
@@ -360,6 +369,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 			return returnvalue;
 
+			}
 		}
 		/// <summary>
 		/// 删除菜单组
@@ -368,9 +378,11 @@ namespace Lorvanex.Objects
 		/// <returns>成功true，失败false</returns>
 		public static bool Delete(int id)
 		{
+			lock (db) {
 			cmd.CommandText = "Delete From [MenuGroup] where MenuGroup_ID = "+id.ToString();
 			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());
 			return returnvalue;				
+			}
 		}
 		/// <summary>
 		/// 更新菜单组，以菜单组ID做参照，更改除ID以外的其他选项，包括name在内（慎用）,如果存在重名，则更新失败
@@ -379,6 +391,7 @@ namespace Lorvanex.Objects
 		/// <returns>成功true，失败false</returns>
 		public static bool Update(MenuGroupModel menugroup)
 		{
+			lock (db) {
 			bool returnvalue = false;
 			if(!CheckExistNameOrSign(menugroup.ID,menugroup.Name,menugroup.Sign))
 			{
@@ -386,12 +399,14 @@ namespace Lorvanex.Objects
 				returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());				
 			}
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 添加新的菜单组，名称和标识都不重复的时候才可以执行添加，其他情况不添加
 		/// </summary>
 		public static MenuGroupModel Add(MenuGroupModel menugroup)
 		{
+			lock (db) {
 			if(!CheckExistNameOrSign(menugroup.ID,menugroup.Name,menugroup.Sign)) //检查菜单是不是已经存在了，如果存在就不添加
 			{
 				cmd.CommandText = "Insert Into [MenuGroup] (MenuGroup_Name,MenuGroup_Sign)Values('"+menugroup.Name.Replace("'","''")+"','"+menugroup.Sign.Replace("'","''") +"') ";
@@ -403,6 +418,7 @@ namespace Lorvanex.Objects
 				}
 			}
 			return menugroup;
+			}
 		}
 
 
@@ -411,9 +427,11 @@ namespace Lorvanex.Objects
 		/// </summary>
 		public static bool CheckExistNameOrSign(int id,string name ,string sign)
 		{
+			lock (db) {
 			cmd.CommandText = "Select Count(*) From [MenuGroup] Where (MenuGroup_Name='"+name.Replace("'","''")+"' or MenuGroup_Sign = '"+sign.Replace("'","''" )+"') And MenuGroup_ID <> "+id.ToString();
 			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteScalar());
 			return returnvalue;
+			}
 		}
 	}
 
@@ -526,6 +544,7 @@ namespace Lorvanex.Objects
 		#endregion
 		public static void Ini_SiteConfig()
 		{
+			lock (db) {
 			cmd.CommandText = "select * from [config]";
 			IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
 			if(dbobj.Read())
@@ -556,9 +575,11 @@ namespace Lorvanex.Objects
 			}
 			dbobj.Close();
 			dbobj.Dispose();
+			}
 		}
 		public static bool Update(Config config)
 		{
+			lock (db) {
 			bool returnvalue = false; 
 			string sql ="update [config] set config_title = '"+config.Title.Replace("'","''")+"',config_titleextends = '"+config.TitleExtends.Replace("'","''")+"',config_keywords = '"+config.Keywords.Replace("'","''")+
 				"',config_description = '"+config.Description.Replace("'","''")+"',config_maindomain = '"+config.MainDomain.Replace("'","''")+"',config_template = '"+config.Template.Replace("'","''")+"',config_theme = '"+config.Theme.Replace("'","''")+"',config_copyright = '"+config.Copyright.Replace("'","''")+"',smtp_server = '"+config.SmtpServer.Replace("'","''")+"',smtp_account = '"+config.SmtpAccount.Replace("'","''")+"',smtp_password = '"+config.SmtpPassword.Replace("'","''")+"',smtp_sender = '"+config.SmtpSender.Replace("'","''")+"',smtp_replyto= '"+config.SmtpReplyTo.Replace("'","''")+"',FilePath_Base= '"+config.FilePathBase.Replace("'","''")+"',FilePath_ProductImages= '"+config.FilePathProductImages.Replace("'","''")+"',FilePath_ProductThumbs= '"+config.FilePathProductThumbs.Replace("'","''")+"',Product_Thumb_Width= "+config.ProductThumbWidth.ToString()+",Product_Thumb_Height= "+config.ProductThumbHeight.ToString()+"";
@@ -570,12 +591,14 @@ namespace Lorvanex.Objects
 			}
 			
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 改变模板内容
 		/// </summary>
 		public static bool ActiveTemplate(string tplFolder,string themeFolder)
 		{
+			lock (db) {
 			bool returnvalue = false; 
 			string sql ="update config set Config_Template = '"+tplFolder.Replace("'","''")+"',Config_Theme='" +themeFolder.Replace("'","''") +"'";
 			cmd.CommandText = sql;
@@ -586,6 +609,7 @@ namespace Lorvanex.Objects
 			}
 			
 			return returnvalue;
+			}
 		}
 
 
@@ -921,6 +945,7 @@ namespace Lorvanex.Objects
 		/// <returns>属性值</returns>
 		public static string GetColumnValue(int productclassid,string column)
 		{
+			lock (db) {
 			string returnvalue="";
 			string columnname ;
 			switch (column.ToLower())
@@ -968,6 +993,7 @@ namespace Lorvanex.Objects
 			}
 			return returnvalue;
 
+			}
 		}
 		/// <summary>
 		/// 根据传进来的分类ID查找分类
@@ -1008,6 +1034,7 @@ namespace Lorvanex.Objects
 		}
 		private static ProductClassModel ExecuteCmd(string sql)
 		{
+			lock (db) {
 			cmd.CommandText =sql;
 			IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
 			ProductClassModel returnvalue;
@@ -1026,6 +1053,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 查询所有的分类，返回分类列表
@@ -1033,6 +1061,7 @@ namespace Lorvanex.Objects
 		/// <returns>分类列表</returns>
 		public static ProductClassModel[] Select()
 		{
+			lock (db) {
 			//首先查询所有的有效分类的个数
 			cmd.CommandText = "Select count(*) From [ProductClass]";
 			ProductClassModel[] returnvalue = new ProductClassModel[Convert.ToInt32(cmd.ExecuteScalar())];
@@ -1048,9 +1077,11 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 			return returnvalue;
 
+			}
 		}
 		public static ProductClassModel[] Select(int parentid)
 		{
+			lock (db) {
 			//首先查询所有的有效分类的个数
 			cmd.CommandText = "Select count(*) From [ProductClass] Where ProductClass_ParentID = "+parentid;
 			ProductClassModel[] returnvalue = new ProductClassModel[Convert.ToInt32(cmd.ExecuteScalar())];
@@ -1066,6 +1097,7 @@ namespace Lorvanex.Objects
 			dbobj.Dispose();
 			return returnvalue;
 
+			}
 		}
 		/// <summary>
 		/// 删除分类
@@ -1074,9 +1106,11 @@ namespace Lorvanex.Objects
 		/// <returns>成功true，失败false</returns>
 		public static bool Delete(int id)
 		{
+			lock (db) {
 			cmd.CommandText = "Delete From [ProductClass] where ProductClass_ID = "+id.ToString();
 			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());
 			return returnvalue;				
+			}
 		}
 		/// <summary>
 		/// 更新分类，以分类ID做参照，更改除ID以外的其他选项，包括name在内（慎用）,如果存在重名，则更新失败
@@ -1085,6 +1119,7 @@ namespace Lorvanex.Objects
 		/// <returns>成功true，失败false</returns>
 		public static bool Update(ProductClassModel productclass)
 		{
+			lock (db) {
 			bool returnvalue = false;
 			if(!CheckExistNameOrPathName(productclass.ID,productclass.ParentID,productclass.Name,productclass.PathName))
 			{
@@ -1101,12 +1136,14 @@ namespace Lorvanex.Objects
 				returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());				
 			}
 			return returnvalue;
+			}
 		}
 		/// <summary>
 		/// 添加新的分类，名称和标识都不重复的时候才可以执行添加，其他情况不添加
 		/// </summary>
 		public static ProductClassModel Add(ProductClassModel productclass)
 		{
+			lock (db) {
 			if(!CheckExistNameOrPathName(productclass.ID,productclass.ParentID,productclass.Name,productclass.PathName)) //检查分类是不是已经存在了，如果存在就不添加
 			{
 				cmd.CommandText =
@@ -1131,6 +1168,7 @@ namespace Lorvanex.Objects
 				}
 			}
 			return productclass;
+			}
 		}
 
 
@@ -1139,9 +1177,11 @@ namespace Lorvanex.Objects
 		/// </summary>
 		public static bool CheckExistNameOrPathName(int id,int parentid,string name ,string pathname)
 		{
+			lock (db) {
 			cmd.CommandText = "Select Count(*) From [ProductClass] Where (ProductClass_Name='"+name.Replace("'","''") +"' or ProductClass_PathName = '"+(pathname == null ? "" : pathname.Replace("'","''"))+"') And ProductClass_ParentID = "+parentid.ToString()+" And ProductClass_ID <> "+id.ToString();
 			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteScalar());
 			return returnvalue;
+			}
 		}
 	}
 }

@@ -38,6 +38,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static bool Login(string username, string password)
         {
+            lock (db) {
             cmd.CommandText = "Select Admin_ID From [Admin] where Admin_UserName = '" + username.Replace("'", "''") + "' And Admin_PassWord = '" + Security.MD5Hash(password) + "'";
             object result = cmd.ExecuteScalar();
             if (result == null)
@@ -46,6 +47,7 @@ namespace Lorvanex.Objects
             }
             HttpContext.Current.Session[SessionKey] = Convert.ToInt32(result);
             return true;
+            }
         }//end public static bool Login
 
         public static void Logout()
@@ -70,16 +72,19 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static AdminModel getLoginedAdmin()
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Admin] where Admin_ID = " + getLoginedAdminID();
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             AdminModel tempObj = dbobj.Read() ? getObj(dbobj) : null;
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static AdminModel getLoginedAdmin
 
         public static bool Update(AdminModel admin)
         {
+            lock (db) {
             bool result = false;
             if (!CheckExistAdminUserName(admin.ID, admin.UserName))
             {
@@ -87,12 +92,15 @@ namespace Lorvanex.Objects
                 result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
             return result;
+            }
         }//end public static bool Update
 
         public static bool CheckExistAdminUserName(int id, string username)
         {
+            lock (db) {
             cmd.CommandText = "Select Count(*) From [Admin] Where Admin_UserName = '" + username.Replace("'", "''") + "' And Admin_ID <> " + id;
             return Convert.ToBoolean(cmd.ExecuteScalar());
+            }
         }//end public static bool CheckExistAdminUserName
     }//end public class Admin
 }

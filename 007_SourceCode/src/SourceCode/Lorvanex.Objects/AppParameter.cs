@@ -57,16 +57,19 @@ namespace Lorvanex.Objects
 
         public static AppParameterModel SelectSingle(int id)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [AppParameter] where AppParameter_ID = " + id;
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             AppParameterModel tempObj = dbobj.Read() ? getObj(dbobj) : new AppParameterModel();
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static AppParameterModel SelectSingle
 
         public static AppParameterModel[] Select()
         {
+            lock (db) {
             cmd.CommandText = "Select count(*) From [AppParameter]";
             AppParameterModel[] dbvalues = new AppParameterModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [AppParameter] Order By AppParameter_ID";
@@ -80,18 +83,22 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return dbvalues;
+            }
         }//end public static AppParameterModel[] Select()
 
         public static bool Delete(int id)
         {
+            lock (db) {
             cmd.CommandText = "Delete From [AppParameter] where AppParameter_ID = " + id;
             bool result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             IniParameters();
             return result;
+            }
         }//end public static bool Delete
 
         public static bool Update(AppParameterModel para)
         {
+            lock (db) {
             bool result = false;
             if (!CheckExistName(para.ID, para.Name))
             {
@@ -105,10 +112,12 @@ namespace Lorvanex.Objects
                 IniParameters();
             }
             return result;
+            }
         }//end public static bool Update
 
         public static AppParameterModel Add(AppParameterModel para)
         {
+            lock (db) {
             if (!CheckExistName(para.ID, para.Name))
             {
                 cmd.CommandText = "Insert Into [AppParameter] (AppParameter_Name,AppParameter_Type,AppParameter_Value)Values(?, ?, ?)";
@@ -128,16 +137,19 @@ namespace Lorvanex.Objects
                 }
             }
             return para;
+            }
         }//end public static AppParameterModel Add
 
         public static bool CheckExistName(int id, string name)
         {
+            lock (db) {
             cmd.CommandText = "Select Count(*) From [AppParameter] Where AppParameter_Name = ? And AppParameter_ID <> " + id;
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@name", name);
             bool result = Convert.ToBoolean(cmd.ExecuteScalar());
             cmd.Parameters.Clear();
             return result;
+            }
         }//end public static bool CheckExistName
     }//end public class AppParameter
 }

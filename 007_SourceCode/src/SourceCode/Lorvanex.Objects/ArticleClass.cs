@@ -72,6 +72,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static string GetColumnValue(int articleclassid,string column)
         {
+            lock (db) {
             string result = "";
             string col = "";
             switch (column.ToLower())
@@ -111,6 +112,7 @@ namespace Lorvanex.Objects
             }
 
             return result;
+            }
         }//end public static string GetColumnValue
         
             ///<summary>
@@ -152,6 +154,7 @@ namespace Lorvanex.Objects
             ///</summary>
             private static ArticleClassModel ExecuteCmd(string sql)
             {
+                lock (db) {
                 cmd.CommandText = sql;
                 IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
                 ArticleClassModel tempObj;            
@@ -167,6 +170,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return tempObj;
+                }
             }//end private static ArticleClassModel ExecuteCmd(string sql)
 
             
@@ -186,6 +190,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static ArticleClassModel[] Select()
             {
+                lock (db) {
                 cmd.CommandText = "Select count(*) From [ArticleClass]";
                 ArticleClassModel[] dbvalues = new ArticleClassModel[Convert.ToInt32(cmd.ExecuteScalar())];
 
@@ -200,6 +205,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return dbvalues;
+                }
             }//end public static ArticleClassModel Select()
 
             
@@ -209,6 +215,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static ArticleClassModel[] Select(int parentid)
             {
+                lock (db) {
                 cmd.CommandText = "Select count(*) From [ArticleClass] Where ArticleClass_ParentID = " + parentid;
                 ArticleClassModel[] dbvalues = new ArticleClassModel[Convert.ToInt32(cmd.ExecuteScalar())];
 
@@ -223,6 +230,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return dbvalues;
+                }
             }//end public static ArticleClassModel Select()
 
             ///<summary>
@@ -231,10 +239,12 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Delete(int id)
             {
+                lock (db) {
                 cmd.CommandText = "Delete From [ArticleClass] where ArticleClass_ID = " + id.ToString() + "";
                 bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
  
                 return result;
+                }
             }//end public static bool Delete
 
 
@@ -244,6 +254,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Update(ArticleClassModel articleclass)
             {
+                lock (db) {
                 bool result=false;
                 if (!CheckExistNameOrPathName(articleclass.ID,articleclass.ParentID,articleclass.Name, articleclass.PathName))
                 {
@@ -259,6 +270,7 @@ namespace Lorvanex.Objects
                 }
                 
                 return result;
+                }
             }//end public static bool Update
 
 
@@ -268,6 +280,7 @@ namespace Lorvanex.Objects
             ///</summary>
             public static ArticleClassModel Add(ArticleClassModel articleclass)
             {
+                lock (db) {
                 if (!CheckExistNameOrPathName(articleclass.ID, articleclass.ParentID,articleclass.Name, articleclass.PathName))
                 {
                     cmd.CommandText =
@@ -281,6 +294,7 @@ namespace Lorvanex.Objects
                     }
                 }
                 return articleclass;
+                }
             } //end public static ArticleClassModel Add      
 
 
@@ -290,9 +304,11 @@ namespace Lorvanex.Objects
             ///</summary>
             public static bool CheckExistNameOrPathName(int id, int parentid,string name, string pathname)
             {
+                lock (db) {
                 cmd.CommandText = "Select Count(*) From [ArticleClass] Where (ArticleClass_Name='" + name.Replace("'", "''") + "' or ArticleClass_PathName = '" + pathname.Replace("'", "''") + "') And ArticleClass_ParentID = " + parentid.ToString() + " And ArticleClass_ID <> " + id;
                 bool result = Convert.ToBoolean(cmd.ExecuteScalar());
                 return result;
+                }
             }//end public static bool CheckExistNameOrPathName
 
     }//end public class ArticleClass Data

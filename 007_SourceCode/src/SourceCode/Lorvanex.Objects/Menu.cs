@@ -37,6 +37,7 @@ namespace Lorvanex.Objects
 
         private static MenuModel[] Select(string where)
         {
+            lock (db) {
             cmd.CommandText = "Select count(*) From [Menu]" + where;
             MenuModel[] dbvalues = new MenuModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Menu]" + where + " Order By Menu_GroupID,Menu_Position,Menu_ID";
@@ -50,6 +51,7 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return dbvalues;
+            }
         }//end private static MenuModel[] Select(string where)
 
         public static MenuModel[] Select()
@@ -77,22 +79,27 @@ namespace Lorvanex.Objects
 
         public static MenuModel SelectSingle(int menuid)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Menu] where Menu_ID = " + menuid;
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             MenuModel tempObj = dbobj.Read() ? getObj(dbobj) : new MenuModel();
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static MenuModel SelectSingle
 
         public static bool Delete(int id)
         {
+            lock (db) {
             cmd.CommandText = "Delete From [Menu] where Menu_ID = " + id;
             return Convert.ToBoolean(cmd.ExecuteNonQuery());
+            }
         }//end public static bool Delete
 
         public static bool Update(MenuModel menu, bool checkRepeat)
         {
+            lock (db) {
             bool result = false;
             if (!checkRepeat || !CheckExistTitleAndUrlINSameGroup(menu.ID, menu.GroupID, menu.Title, menu.Url))
             {
@@ -108,6 +115,7 @@ namespace Lorvanex.Objects
                 result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
             return result;
+            }
         }//end public static bool Update
 
         public static MenuModel Copy(int id)
@@ -123,6 +131,7 @@ namespace Lorvanex.Objects
 
         public static MenuModel Add(MenuModel menu)
         {
+            lock (db) {
             if (!CheckExistTitleAndUrlINSameGroup(menu.ID, menu.GroupID, menu.Title, menu.Url))
             {
                 cmd.CommandText =
@@ -136,6 +145,7 @@ namespace Lorvanex.Objects
                 }
             }
             return menu;
+            }
         }//end public static MenuModel Add
 
         ///<summary>
@@ -144,8 +154,10 @@ namespace Lorvanex.Objects
         ///</summary>
         public static bool CheckExistTitleAndUrlINSameGroup(int id, int groupid, string title, string url)
         {
+            lock (db) {
             cmd.CommandText = "Select Count(*) From [Menu] Where Menu_Title = '" + title.Replace("'", "''") + "' And Menu_Url = '" + url.Replace("'", "''") + "' And Menu_GroupID = " + groupid + " And Menu_ID <> " + id;
             return Convert.ToBoolean(cmd.ExecuteScalar());
+            }
         }//end public static bool CheckExistTitleAndUrlINSameGroup
     }//end public class Menu
 }

@@ -70,6 +70,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static string GetColumnValue(int pageid, string column)
         {
+            lock (db) {
             string result = "";
             string col = "";
             switch (column.ToLower())
@@ -109,6 +110,7 @@ namespace Lorvanex.Objects
                 result = "NotFound";
             }
             return result;
+            }
         }//end public static string GetColumnValue
 
         ///<summary>
@@ -117,6 +119,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static PageModel SelectSingle(int Pageid)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Page] where Page_ID = " + Pageid + "";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
@@ -132,6 +135,7 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static PageModel SelectSingle()
 
 
@@ -141,6 +145,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static PageModel SelectSingle(string pagetitle)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Page] where LCase(Page_Title) = '" + pagetitle.ToLower().Replace("'", "''") + "'";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
@@ -156,6 +161,7 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static PageModel SelectSingle
 
 
@@ -165,6 +171,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static PageModel SelectSingle(string pagefilename,string pagegrouppathname)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Page] where lcase(Page_FileName) = '" + pagefilename.ToLower().Replace("'", "''") + "' And Page_GroupID in (select pagegroup_id from [pagegroup] where lcase(pagegroup_pathname) = '"+pagegrouppathname.ToLower().Replace("'", "''")+"')";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
@@ -180,6 +187,7 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static PageModel SelectSingle
 
         ///<summary>
@@ -188,6 +196,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static PageModel SelectSingle()
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Page]";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
@@ -203,6 +212,7 @@ namespace Lorvanex.Objects
             dbobj.Close();
             dbobj.Dispose();
             return tempObj;
+            }
         }//end public static PageModel SelectSingle()
  
             ///<summary>
@@ -211,6 +221,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageModel[] Select(int groupid)
             {
+                lock (db) {
                 cmd.CommandText = "Select count(*) From [Page] where Page_GroupID = " + groupid;
                 PageModel[] dbvalues = new PageModel[Convert.ToInt32(cmd.ExecuteScalar())];
 
@@ -225,6 +236,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return dbvalues;
+                }
             }//end public static PageModel Select()
 
             ///<summary>
@@ -233,6 +245,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageModel[] Select()
             {
+                lock (db) {
                 cmd.CommandText = "Select count(*) From [Page]";
                 PageModel[] dbvalues = new PageModel[Convert.ToInt32(cmd.ExecuteScalar())];
 
@@ -247,6 +260,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return dbvalues;
+                }
             }//end public static PageModel Select()
 
 
@@ -256,10 +270,12 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Delete(int id)
             {
+                lock (db) {
                 cmd.CommandText = "Delete From [Page] where Page_ID = " + id.ToString() + "";
                 bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
  
                 return result;
+                }
             }//end public static bool Delete
 
 
@@ -269,6 +285,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Update(PageModel page)
             {
+                lock (db) {
                 bool result=false;
                 if (!CheckExistTitleOrFileName(page.ID,page.GroupID,page.Title,page.FileName))
                 {
@@ -284,6 +301,7 @@ namespace Lorvanex.Objects
                 }
                 
                 return result;
+                }
             }//end public static bool Update
 
 
@@ -309,6 +327,7 @@ namespace Lorvanex.Objects
             ///</summary>
             public static PageModel Add(PageModel page)
             {
+                lock (db) {
                 if (!CheckExistTitleOrFileName(page.ID, page.GroupID, page.Title, page.FileName))
                 {
                     cmd.CommandText =
@@ -321,6 +340,7 @@ namespace Lorvanex.Objects
                     }//end if cmd.executenonquery()>0
                 }
                 return page;
+                }
             } //end public static PageModel Add      
 
 
@@ -330,9 +350,11 @@ namespace Lorvanex.Objects
             ///</summary>
             public static bool CheckExistTitleOrFileName(int id,int groupid,string title, string filename)
             {
+                lock (db) {
                 cmd.CommandText = "Select Count(*) From [Page] Where (Page_Title='" + title.Replace("'", "''") + "' or Page_FileName = '" + filename.Replace("'", "''") + "') And  Page_GroupID = " + groupid.ToString() + " And Page_ID <> " + id.ToString() + "";
                 bool result = Convert.ToBoolean(cmd.ExecuteScalar());
                 return result;
+                }
             }//end public static bool CheckExistTitleOrFileName
 
     }//end public class Page Data

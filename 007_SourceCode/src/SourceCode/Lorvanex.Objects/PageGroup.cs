@@ -68,6 +68,7 @@ namespace Lorvanex.Objects
         ///</summary> 
         public static string GetColumnValue(int pagegroupid, string column)
         {
+            lock (db) {
             string result = "";
             string col = "";
             switch (column.ToLower())
@@ -96,6 +97,7 @@ namespace Lorvanex.Objects
             }
            
             return result;
+            }
         }//end public static string GetColumnValue
         
             ///<summary>
@@ -104,6 +106,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageGroupModel SelectSingle( int pagegroupid)
             {
+                lock (db) {
                 cmd.CommandText = "Select Top 1 * From [PageGroup] where PageGroup_ID = " + pagegroupid + "";
                 IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
                 PageGroupModel tempObj;
@@ -119,6 +122,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return tempObj;
+                }
             }//end public static PageGroupModel SelectSingle()
 
 
@@ -129,6 +133,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageGroupModel SelectSingle(string groupname)
             {
+                lock (db) {
                 cmd.CommandText = "Select Top 1 * From [PageGroup] where PageGroup_Name = '" + groupname.Replace("'", "''") + "'";
                 IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
                 PageGroupModel tempObj;
@@ -144,6 +149,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return tempObj;
+                }
             }//end public static PageGroupModel SelectSingle(string groupname)
 
             ///<summary>
@@ -152,6 +158,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageGroupModel SelectSingle()
             {
+                lock (db) {
                 cmd.CommandText = "Select Top 1 * From [PageGroup] order by PageGroup_ID Desc";
                 IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
                 PageGroupModel tempObj;
@@ -167,6 +174,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return tempObj;
+                }
             }//end public static PageGroupModel SelectSingle()
 
  
@@ -176,6 +184,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static PageGroupModel[] Select()
             {
+                lock (db) {
                 cmd.CommandText = "Select count(*) From [PageGroup]";
                 PageGroupModel[] dbvalues = new PageGroupModel[Convert.ToInt32(cmd.ExecuteScalar())];
 
@@ -190,6 +199,7 @@ namespace Lorvanex.Objects
                 dbobj.Close();
                 dbobj.Dispose();
                 return dbvalues;
+                }
             }//end public static PageGroupModel Select()
 
 
@@ -199,10 +209,12 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Delete(int id)
             {
+                lock (db) {
                 cmd.CommandText = "Delete From [PageGroup] where PageGroup_ID = " + id.ToString() + "";
                 bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
  
                 return result;
+                }
             }//end public static bool Delete
 
 
@@ -212,6 +224,7 @@ namespace Lorvanex.Objects
             ///</summary> 
             public static bool Update(PageGroupModel pagegroup)
             {
+                lock (db) {
                 bool result=false;
                 if (!CheckExistNameOrPathName(pagegroup.ID, pagegroup.Name, pagegroup.PathName))
                 {
@@ -222,6 +235,7 @@ namespace Lorvanex.Objects
                 }
                 
                 return result;
+                }
             }//end public static bool Update
 
 
@@ -231,6 +245,7 @@ namespace Lorvanex.Objects
             ///</summary>
             public static PageGroupModel Add(PageGroupModel pagegroup)
             {
+                lock (db) {
                 if (!CheckExistNameOrPathName(pagegroup.ID, pagegroup.Name, pagegroup.PathName))
                 {
                     cmd.CommandText =
@@ -244,6 +259,7 @@ namespace Lorvanex.Objects
                     }
                 }
                 return pagegroup;
+                }
             } //end public static PageGroupModel Add      
 
 
@@ -253,9 +269,11 @@ namespace Lorvanex.Objects
             ///</summary>
             public static bool CheckExistNameOrPathName(int id, string name,string pathname)
             {
+                lock (db) {
                 cmd.CommandText = "Select Count(*) From [PageGroup] Where (PageGroup_Name='" + name.Replace("'", "''") + "' or PageGroup_PathName = '" + pathname.Replace("'", "''") + "') And PageGroup_ID <> " + id + "";
                 bool result = Convert.ToBoolean(cmd.ExecuteScalar());
                 return result;
+                }
             }//end public static bool CheckExistNameOrPathName
 
     }//end public class PageGroup Data

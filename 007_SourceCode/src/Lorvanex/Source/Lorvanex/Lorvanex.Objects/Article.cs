@@ -63,6 +63,7 @@ namespace Lorvanex.Objects
         /// </summary>
         public static string GetColumnValue(int articleid, string column)
         {
+            lock (db) {
             string result;
             string columnname;
             switch (column.ToLower())
@@ -103,6 +104,7 @@ namespace Lorvanex.Objects
                 result = "NotFound";
             }
             return result;
+            }
         }
 
         /// <summary>
@@ -112,6 +114,7 @@ namespace Lorvanex.Objects
         /// <returns>Model</returns>
         public static ArticleModel SelectSingle(int articleid)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] where Article_ID = " + articleid.ToString();
             System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
             ArticleModel return_obj;
@@ -126,6 +129,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return return_obj;
+            }
         }
 
         /// <summary>
@@ -135,6 +139,7 @@ namespace Lorvanex.Objects
         /// <returns>Model</returns>
         public static ArticleModel SelectSingle(string articletitle)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] where LCase(Article_Title) = ?";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@title", articletitle.ToLower());
@@ -152,6 +157,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Dispose();
             cmd.Parameters.Clear();
             return return_obj;
+            }
         }
 
         /// <summary>
@@ -161,6 +167,7 @@ namespace Lorvanex.Objects
         /// <param name="articleclassid">Class ID</param>
         public static ArticleModel SelectSingle(string articlefilename, int articleclassid)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] where lcase(Article_FileName) = ? And Article_ClassID = " + articleclassid.ToString();
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@filename", articlefilename.ToLower());
@@ -178,10 +185,12 @@ namespace Lorvanex.Objects
             temp_dbobj.Dispose();
             cmd.Parameters.Clear();
             return return_obj;
+            }
         }
 
         public static ArticleModel SelectSingle()
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] order by Article_ID Desc";
             System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
             ArticleModel return_obj;
@@ -196,9 +205,11 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return return_obj;
+            }
         }
         public static ArticleModel[] Select(int classid)
         {
+            lock (db) {
             cmd.CommandText = "Select count(*) From [Article] where Article_ClassID = " + classid;
             ArticleModel[] result = new ArticleModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Article] where Article_ClassID = " + classid;
@@ -212,9 +223,11 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
         public static ArticleModel[] Select()
         {
+            lock (db) {
             cmd.CommandText = "Select count(*) From [Article]";
             ArticleModel[] result = new ArticleModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Article]";
@@ -228,6 +241,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
 
         /// <summary>
@@ -235,9 +249,11 @@ namespace Lorvanex.Objects
         /// </summary>
         public static bool Delete(int id)
         {
+            lock (db) {
             cmd.CommandText = "Delete From [Article] where Article_ID = " + id;
             bool result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             return result;
+            }
         }
 
         /// <summary>
@@ -245,6 +261,7 @@ namespace Lorvanex.Objects
         /// </summary>
         public static bool Update(ArticleModel article)
         {
+            lock (db) {
             bool result = false;
             if (!CheckExistTitleOrFileName(article.ID, article.ClassID, article.Title, article.FileName))
             {
@@ -259,6 +276,7 @@ namespace Lorvanex.Objects
                 cmd.Parameters.Clear();
             }
             return result;
+            }
         }
 
         /// <summary>
@@ -287,6 +305,7 @@ namespace Lorvanex.Objects
         /// </summary>
         public static ArticleModel Add(ArticleModel article)
         {
+            lock (db) {
             if (CheckExistTitleOrFileName(article.ID, article.ClassID, article.Title, article.FileName))
                 return article;
             cmd.CommandText = "Insert Into [Article] (Article_Title,Article_FileName,Article_KeyWords,Article_Description,Article_Content,Article_ClassID,Article_Date)" + "Values(?, ?, ?, ?, ?, " + article.ClassID + ", ?) ";
@@ -308,6 +327,7 @@ namespace Lorvanex.Objects
                 cmd.Parameters.Clear();
             }
             return article;
+            }
         }
 
         /// <summary>
@@ -315,6 +335,7 @@ namespace Lorvanex.Objects
         /// </summary>
         public static bool CheckExistTitleOrFileName(int id, int classid, string title, string filename)
         {
+            lock (db) {
             bool result;
             cmd.CommandText = "Select Count(*) From [Article] Where Article_FileName = ? And  Article_ClassID = " + classid.ToString() + " And Article_ID <> " + id.ToString();
             cmd.Parameters.Clear();
@@ -322,6 +343,7 @@ namespace Lorvanex.Objects
             result = Convert.ToBoolean(cmd.ExecuteScalar());
             cmd.Parameters.Clear();
             return result;
+            }
         }
     }
 }

@@ -69,6 +69,7 @@ namespace Lorvanex.Objects
         /// </summary>
         public static string GetColumnValue(int productid, string column)
         {
+            lock (db) {
             string result;
             string columnname;
             switch (column.ToLower())
@@ -124,6 +125,7 @@ namespace Lorvanex.Objects
                 result = "NotFound";
             }
             return result;
+            }
         }
         /// <summary>
         /// Select a record from database
@@ -132,6 +134,7 @@ namespace Lorvanex.Objects
         /// <returns>Model</returns>
         public static ProductModel SelectSingle(int productid)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] where Product_ID = " + productid.ToString();
             System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
             ProductModel return_obj;
@@ -146,6 +149,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return return_obj;
+            }
         }
 
         /// <summary>
@@ -155,6 +159,7 @@ namespace Lorvanex.Objects
         /// <returns>Model</returns>
         public static ProductModel SelectSingle(string productname)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] where LCase(Product_Name) = ?";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@name", productname.ToLower());
@@ -172,6 +177,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Dispose();
             cmd.Parameters.Clear();
             return return_obj;
+            }
         }
 
         /// <summary>
@@ -182,6 +188,7 @@ namespace Lorvanex.Objects
         /// <returns>Product Model.</returns>
         public static ProductModel SelectSingle(string productfilename, string productclasspathname)
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] where lcase(Product_FileName) = ? And Product_ClassID in (select productgroup_id from [productgroup] where lcase(productgroup_pathname) = ?)";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@filename", productfilename.ToLower());
@@ -200,6 +207,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Dispose();
             cmd.Parameters.Clear();
             return return_obj;
+            }
         }
 
         /// <summary>
@@ -208,6 +216,7 @@ namespace Lorvanex.Objects
         /// <returns>Product Model.</returns>
         public static ProductModel SelectSingle()
         {
+            lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] order by Product_ID Desc";
             System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
             ProductModel return_obj;
@@ -222,6 +231,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return return_obj;
+            }
         }
         /// <summary>
         /// Select all products the special class include
@@ -230,6 +240,7 @@ namespace Lorvanex.Objects
         /// <returns>Model Array</returns>
         public static ProductModel[] Select(int classid)
         {
+            lock (db) {
             if (classid > 0)
                 cmd.CommandText = "Select count(*) From [Product] where Product_ClassID = " + classid;
             else
@@ -249,6 +260,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
         /// <summary>
         /// Select all products the special class include
@@ -258,6 +270,7 @@ namespace Lorvanex.Objects
         /// <returns>Model Array</returns>
         public static ProductModel[] Select(int classid, bool includechild)
         {
+            lock (db) {
             int temp_recount = 0;
             if (classid > 0)
             {
@@ -303,6 +316,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
 
         /// <summary>
@@ -311,6 +325,7 @@ namespace Lorvanex.Objects
         /// <returns>Model Array</returns>
         public static ProductModel[] Select()
         {
+            lock (db) {
             cmd.CommandText = "Select count(*) From [Product]";
             ProductModel[] result = new ProductModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Product]";
@@ -324,6 +339,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
         /// <summary>
         /// Select specific records in many products
@@ -333,6 +349,7 @@ namespace Lorvanex.Objects
         /// <returns>Model Array</returns>
         public static ProductModel[] Select(int classid, int records)
         {
+            lock (db) {
             ProductModel[] result = new ProductModel[records];
             if (classid > 0)
                 cmd.CommandText = "Select top " + records + " * From [Product] where Product_ClassID = " + classid;
@@ -353,6 +370,7 @@ namespace Lorvanex.Objects
             temp_dbobj.Close();
             temp_dbobj.Dispose();
             return result;
+            }
         }
         /// <summary>
         /// Delete a record by ID in database
@@ -361,9 +379,11 @@ namespace Lorvanex.Objects
         /// <returns>If it is success</returns>
         public static bool Delete(int id)
         {
+            lock (db) {
             cmd.CommandText = "Delete From [Product] where Product_ID = " + id;
             bool result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             return result;
+            }
         }
 
         /// <summary>
@@ -374,11 +394,12 @@ namespace Lorvanex.Objects
         /// <returns>If it is success</returns>
         public static bool Delete(int classid, bool includechild)
         {
+            lock (db) {
             bool result;
             if (includechild)
             {
                 result = true;
-                cmd.CommandText = "Delete From [Product] where Product_ClassID in (Select ProductClass_ID From ProductClass Where ProductClass_ParentID =" + classid + ")";
+                cmd.CommandText = "Delete From [Product] where Product_ClassID = " + classid + " or Product_ClassID in (Select ProductClass_ID From ProductClass Where ProductClass_ParentID =" + classid + ")";
                 result = result & Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
             else
@@ -387,6 +408,7 @@ namespace Lorvanex.Objects
                 result = Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
             return result;
+            }
         }
 
         /// <summary>
@@ -396,6 +418,7 @@ namespace Lorvanex.Objects
         /// <returns>If it is success</returns>
         public static bool Update(ProductModel product)
         {
+            lock (db) {
             bool result = false;
             if (!CheckExistFileName(product.ID, product.ClassID, product.FileName))
             {
@@ -416,6 +439,7 @@ namespace Lorvanex.Objects
                 cmd.Parameters.Clear();
             }
             return result;
+            }
         }
 
         /// <summary>
@@ -425,6 +449,7 @@ namespace Lorvanex.Objects
         /// <returns>If it is success</returns>
         public static ProductModel Add(ProductModel product)
         {
+            lock (db) {
             if (!CheckExistFileName(product.ID, product.ClassID, product.FileName))
             {
                 cmd.CommandText = "Insert Into [Product] (Product_Name,Product_FileName,Product_KeyWords,Product_Description,Product_Detail,Product_ClassID,Product_Date,Product_Price,Product_LinkTitle,Product_Number,Product_Properties,Product_PicSrc,Product_PicThumb)" + "Values(?, ?, ?, ?, ?, " + product.ClassID + ", ?, ?, ?, ?, ?, ?, ?) ";
@@ -453,12 +478,14 @@ namespace Lorvanex.Objects
                 }
             }
             return product;
+            }
         }
         /// <summary>
         /// Check if it is exist
         /// </summary>
         public static bool CheckExistFileName(int id, int classid, string filename)
         {
+            lock (db) {
             bool result;
             cmd.CommandText = "Select Count(*) From [Product] Where Product_FileName=? And Product_ClassID = " + classid.ToString() + " And Product_ID <> " + id.ToString();
             cmd.Parameters.Clear();
@@ -466,6 +493,7 @@ namespace Lorvanex.Objects
             result = Convert.ToBoolean(cmd.ExecuteScalar());
             cmd.Parameters.Clear();
             return result;
+            }
         }
     }
 }
