@@ -189,7 +189,7 @@ namespace Lorvanex.Objects
         public static ProductModel SelectSingle(string productfilename, string productclasspathname)
         {
             lock (db) {
-            cmd.CommandText = "Select Top 1 * From [Product] where lcase(Product_FileName) = ? And Product_ClassID in (select productgroup_id from [productgroup] where lcase(productgroup_pathname) = ?)";
+            cmd.CommandText = "Select Top 1 * From [Product] where lcase(Product_FileName) = ? And Product_ClassID in (select productclass_id from [productclass] where lcase(productclass_pathname) = ?)";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@filename", productfilename.ToLower());
             cmd.Parameters.AddWithValue("@pathname", productclasspathname.ToLower());
