@@ -96,6 +96,8 @@ namespace Lorvanex.Tests
             Assert.Contains("Write to us", new Site().Get("page.aspx?ID=" + id));
 
             Assert.Contains("已成功复制ID为" + id + "的功能页！", site.Get(path + "Default.aspx?Action=CopyItem&ID=" + id));
+            site.PostBack(Site.Fields(), null);
+            Assert.Equal(1L, (long)Site.Sql("select count(*) from Page where Page_Title like '" + title + "-2 Copy%'"));
             Assert.Contains(">" + title + "-2 Copy</a>", site.Get(path + "Default.aspx?GroupID=" + groupid));
 
             Assert.Contains("已成功删除ID为" + id + "的功能页！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
