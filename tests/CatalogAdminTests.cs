@@ -44,6 +44,8 @@ namespace Lorvanex.Tests
             Assert.Contains("selected=\"selected\" value=\"" + topid + "\"", site.Html);
 
             Assert.Contains("已成功复制ID为" + topid + "的功能页！", site.Get(path + "Default.aspx?Action=CopyItem&ID=" + topid));
+            site.PostBack(Site.Fields(), null);
+            Assert.Equal(1L, (long)Site.Sql("select count(*) from Menu where Menu_Title like '" + top + " Copy%'"));
             Assert.Contains(">" + top + " Copy</a>", site.Get(path + "Default.aspx?GroupID=1"));
 
             Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Title", top, "txt_Url", "~/page.aspx?ID=1", "ddl_GroupID", "1")));
