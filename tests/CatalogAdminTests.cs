@@ -78,31 +78,39 @@ namespace Lorvanex.Tests
             const string path = "Admin/Modules/Product/Product/";
             string classname = Site.Unique("Cls");
             int classid = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname, "txt_PathName", classname));
-            byte[] png;
-            using (var picture = new Bitmap(400, 300))
-            using (var stream = new MemoryStream())
+            byte[] Png(int w, int h)
             {
-                Graphics.FromImage(picture).Clear(Color.Orange);
-                picture.Save(stream, ImageFormat.Png);
-                png = stream.ToArray();
+                using (var picture = new Bitmap(w, h))
+                using (var stream = new MemoryStream())
+                {
+                    Graphics.FromImage(picture).Clear(Color.Orange);
+                    picture.Save(stream, ImageFormat.Png);
+                    return stream.ToArray();
+                }
+            }
+            string root = Path.GetDirectoryName(Path.GetDirectoryName(Site.DatabasePath));
+            int width = System.Convert.ToInt32(Site.Sql("select Product_Thumb_Width from config")), height = System.Convert.ToInt32(Site.Sql("select Product_Thumb_Height from config"));
+            // the picture as sent, and a thumbnail within the configured size
+            void PictureAndThumbFit(int productId, int pictureWidth)
+            {
+                string page = new Site().Get("Product/Detail.aspx?ID=" + productId);
+                Match pic = Regex.Match(page, "<a href=\"/(Upload/Product/Images/[^\"]+)\"><img src=\"/(Upload/Product/Thumbs/[^\"]+)\"");
+                Assert.True(pic.Success, page);
+                using (var image = Image.FromFile(Path.Combine(root, pic.Groups[1].Value)))
+                    Assert.Equal(pictureWidth, image.Width);
+                using (var thumb = Image.FromFile(Path.Combine(root, pic.Groups[2].Value)))
+                    Assert.True(thumb.Width <= width && thumb.Height <= height && thumb.Width > 0, thumb.Width + "x" + thumb.Height);
             }
             string name = Site.Unique("Lamp");
             int id = site.Add(path + "Add.aspx", Site.Fields("txt_Name", name, "txt_FileName", name, "txt_Number", "L-1", "txt_Price", "12.5", "lst_ClassID", classid.ToString()),
-                new[] { new KeyValuePair<string, byte[]>("fu_Pic", png) });
+                new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(60, 400)) });
             Assert.True(id > 0);
-
-            string page = new Site().Get("Product/Detail.aspx?ID=" + id);
-            Match pic = Regex.Match(page, "<a href=\"/(Upload/Product/Images/[^\"]+)\"><img src=\"/(Upload/Product/Thumbs/[^\"]+)\"");
-            Assert.True(pic.Success, page);
-            string root = Path.GetDirectoryName(Path.GetDirectoryName(Site.DatabasePath));
-            using (var image = Image.FromFile(Path.Combine(root, pic.Groups[1].Value)))
-                Assert.Equal(400, image.Width);
-            int width = System.Convert.ToInt32(Site.Sql("select Product_Thumb_Width from config")), height = System.Convert.ToInt32(Site.Sql("select Product_Thumb_Height from config"));
-            using (var thumb = Image.FromFile(Path.Combine(root, pic.Groups[2].Value)))
-                Assert.True(thumb.Width <= width && thumb.Height <= height && thumb.Width > 0);
+            PictureAndThumbFit(id, 60);
 
             int other = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname + "b", "txt_PathName", classname + "b"));
-            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString())));
+            site.Get(path + "Detail.aspx?ID=" + id);
+            Assert.Contains("已成功编辑产品：" + name + "!", site.PostBack(Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString()), "btn_Submit", new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(400, 30)) }));
+            PictureAndThumbFit(id, 400);
             Assert.Contains("Price: 20<", new Site().Get("Product/Detail.aspx?ID=" + id));
             Assert.Contains(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + other));
             Assert.DoesNotContain(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + classid));

@@ -78,7 +78,7 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
     private System.Drawing.Size getNewSize(System.Drawing.Size size,int maxwidth,int maxheight)
     {
         Size s = new System.Drawing.Size(maxwidth,maxheight);
-        if (size.Width < maxwidth|size.Height < maxheight)
+        if (size.Width < maxwidth&size.Height < maxheight)
         {
             if (size.Width < maxwidth) { maxwidth = size.Width; }
             if (size.Height <maxheight) { maxheight = size.Height; }

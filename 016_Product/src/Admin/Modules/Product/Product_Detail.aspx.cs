@@ -98,7 +98,7 @@ public partial class Admin_Modules_Product_Product_Detail : System.Web.UI.Page
     private Size getNewSize(System.Drawing.Size size, int maxwidth, int maxheight)
     {
         Size s = new System.Drawing.Size(maxwidth, maxheight);
-        if (size.Width < maxwidth | size.Height < maxheight)
+        if (size.Width < maxwidth & size.Height < maxheight)
         {
             if (size.Width < maxwidth) { maxwidth = size.Width; }
             if (size.Height < maxheight) { maxheight = size.Height; }
