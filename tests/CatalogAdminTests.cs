@@ -108,8 +108,7 @@ namespace Lorvanex.Tests
             PictureAndThumbFit(id, 60);
 
             int other = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname + "b", "txt_PathName", classname + "b"));
-            site.Get(path + "Detail.aspx?ID=" + id);
-            Assert.Contains("已成功编辑产品：" + name + "!", site.PostBack(Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString()), "btn_Submit", new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(400, 30)) }));
+            Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString()), new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(400, 30)) }));
             PictureAndThumbFit(id, 400);
             Assert.Contains("Price: 20<", new Site().Get("Product/Detail.aspx?ID=" + id));
             Assert.Contains(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + other));

@@ -82,10 +82,10 @@ namespace Lorvanex.Tests
         }
 
         /// <summary>Opens an admin detail page and saves it with the given fields.</summary>
-        public string Edit(string path, int id, Dictionary<string, string> fields)
+        public string Edit(string path, int id, Dictionary<string, string> fields, IEnumerable<KeyValuePair<string, byte[]>> files = null)
         {
             Get(path + "?ID=" + id);
-            return PostBack(fields);
+            return PostBack(fields, "btn_Submit", files);
         }
 
         /// <summary>The full name of the control whose ID ends with the given one.</summary>
