@@ -231,18 +231,18 @@ namespace Lorvanex.Modules
         private static string AttachPowerBy(string source)
         {
             string pb = "Powerby <a href=\"http://www.sitemaker.example\" target=\"_blank\">LorvaNex V0.9.0</a>";
-            int htmlpoint = source.ToLower().LastIndexOf("</body");
-            int bodypoint = source.ToLower().LastIndexOf("</html>");
+            int bodypoint = source.ToLower().LastIndexOf("</body");
+            int htmlpoint = source.ToLower().LastIndexOf("</html>");
             int inspoint;
-            if (htmlpoint > 0)
+            if (bodypoint > 0)
             {
-                inspoint = htmlpoint;
+                inspoint = bodypoint;
             }
             else
             {
-                if (bodypoint > 0)
+                if (htmlpoint > 0)
                 {
-                    inspoint = bodypoint;
+                    inspoint = htmlpoint;
                 }
                 else
                 {
@@ -437,37 +437,37 @@ namespace Lorvanex.Modules
                     //记录下文件的每个list，在出来的时候，进行替换
                     source = source.Replace(itemtoholder.Value, "{$listholder:" + itemtoholder.Groups["listname"].Value + "}");
                     //命名区域的子内容
-                    string source2 = itemtoholder.Groups["source"].Value;
+                    string listsource = itemtoholder.Groups["source"].Value;
                     //最终处理完成的内容
                     string rs = "";
                     //匹配表标签
                     Match mc = Regex.Match(itemtoholder.Groups["source"].Value, @"\{\$" + itemtoholder.Groups["listname"].Value + @"_(?<type>grid|custom)_(?<namespace>[a-zA-Z\.]+)\.(?<class>[a-zA-Z]+)\.(?<method>[a-zA-Z]+)\((?<args>.*)\)_(?<enablepage>true|false),(?<pagesize>[0-9]*)\}");
                     //清除列表说明标签
-                    source2 = source2.Replace(mc.Value, "");
+                    listsource = listsource.Replace(mc.Value, "");
                     //判断类别
                     if (mc.Groups["type"].Value == "grid")
                     {
-                        source2 = "<!--grid list mode is not supported-->";
+                        listsource = "<!--grid list mode is not supported-->";
                     }
                     else
                     {
                         bool enablepage = Convert.ToBoolean(mc.Groups["enablepage"].Value);//是否分页
                         int pagesize = mc.Groups["pagesize"].Value == "" ? 0 : Convert.ToInt16(mc.Groups["pagesize"].Value);//行大小
-                        MatchCollection rowmc = Regex.Matches(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:(?<row>[0-9]+)rowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowend--\>");
-                        Match nullrowmc = Regex.Match(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowend--\>");
-                        Match eofrowmc = Regex.Match(source2, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowend--\>");
+                        MatchCollection rowmc = Regex.Matches(listsource, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:(?<row>[0-9]+)rowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:\k<row>rowend--\>");
+                        Match nullrowmc = Regex.Match(listsource, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:nullrowend--\>");
+                        Match eofrowmc = Regex.Match(listsource, @"\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>(?<source>([\s\S](?:\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowstart--\>){0})*)\<\!--" + itemtoholder.Groups["listname"].Value + @"\:eofrowend--\>");
 
                         string nullrowsource = "";
                         string eofrowsource = "";
                         if (nullrowmc.Success)
                         {
                             nullrowsource = nullrowmc.Groups["source"].Value;
-                            source2 = source2.Replace(nullrowmc.Value, "");
+                            listsource = listsource.Replace(nullrowmc.Value, "");
                         }
                         if (eofrowmc.Success)
                         {
                             eofrowsource = eofrowmc.Groups["source"].Value;
-                            source2 = source2.Replace(eofrowmc.Value, "");
+                            listsource = listsource.Replace(eofrowmc.Value, "");
                         }
 
                         string[] rowlist = new string[rowmc.Count];
@@ -538,28 +538,28 @@ namespace Lorvanex.Modules
                                 }
                                 displayfirst = (curPage - 1) * pagesize;
                                 displaycount = obj.Length < curPage * pagesize ? obj.Length : curPage * pagesize;
-                                source2 = source2.Replace("{$page_Current}", curPage.ToString());
-                                source2 = source2.Replace("{$page_Size}", pagesize.ToString());
-                                source2 = source2.Replace("{$page_First}", "1");
-                                source2 = source2.Replace("{$page_Next}", (curPage + 1).ToString());
+                                listsource = listsource.Replace("{$page_Current}", curPage.ToString());
+                                listsource = listsource.Replace("{$page_Size}", pagesize.ToString());
+                                listsource = listsource.Replace("{$page_First}", "1");
+                                listsource = listsource.Replace("{$page_Next}", (curPage + 1).ToString());
                                 if (obj.Length > 0)
                                 {
-                                    source2 = source2.Replace("{$page_Pre}", (curPage - 1).ToString());
-                                    source2 = source2.Replace("{$page_Last}", ((obj.Length - 1) / pagesize + 1).ToString());
-                                    source2 = source2.Replace("{$page_Count}", ((obj.Length - 1) / pagesize + 1).ToString());
+                                    listsource = listsource.Replace("{$page_Pre}", (curPage - 1).ToString());
+                                    listsource = listsource.Replace("{$page_Last}", ((obj.Length - 1) / pagesize + 1).ToString());
+                                    listsource = listsource.Replace("{$page_Count}", ((obj.Length - 1) / pagesize + 1).ToString());
                                 }
                                 else
                                 {
-                                    source2 = source2.Replace("{$page_Pre}", "1");
-                                    source2 = source2.Replace("{$page_Last}", "1");
-                                    source2 = source2.Replace("{$page_Count}", "1");
+                                    listsource = listsource.Replace("{$page_Pre}", "1");
+                                    listsource = listsource.Replace("{$page_Last}", "1");
+                                    listsource = listsource.Replace("{$page_Count}", "1");
                                 }
                             }
                             if (rowlist.Length > 0 | eofrowsource.Length > 0)
                             {
                                 if (obj.Length > 0)
                                 {
-                                    Type a_Type = obj[0].GetType();
+                                    Type rowtype = obj[0].GetType();
                                     for (; displayfirst < displaycount; displayfirst++)
                                     {
                                         string rowsource;
@@ -578,11 +578,11 @@ namespace Lorvanex.Modules
                                         {
                                             rowsource = rowlist[displayfirst % rowlist.Length];
 
-                                            MatchCollection mc3 = Regex.Matches(rowsource, @"\{\$" + itemtoholder.Groups["listname"].Value + @"\.(?<name>[a-zA-Z_0-9]+)\}");
+                                            MatchCollection propmc = Regex.Matches(rowsource, @"\{\$" + itemtoholder.Groups["listname"].Value + @"\.(?<name>[a-zA-Z_0-9]+)\}");
 
-                                            foreach (Match item in mc3)
+                                            foreach (Match item in propmc)
                                             {
-                                                PropertyInfo p = a_Type.GetProperty(item.Groups["name"].Value);
+                                                PropertyInfo p = rowtype.GetProperty(item.Groups["name"].Value);
                                                 if (p == null)
                                                 {
                                                     //没有对应的方法
@@ -614,22 +614,22 @@ namespace Lorvanex.Modules
                             for (int k = 0; k < rowmc.Count; k++)
                             {
                                 if (k == 0)
-                                { source2 = source2.Replace(rowmc[k].Value, rs); }
+                                { listsource = listsource.Replace(rowmc[k].Value, rs); }
                                 else
-                                { source2 = source2.Replace(rowmc[k].Value, ""); }
+                                { listsource = listsource.Replace(rowmc[k].Value, ""); }
                             }
                         }
                         else
                         {
                             if (eofrowsource.Length > 0)
                             {
-                                source2 = eofrowsource;
+                                listsource = eofrowsource;
                             }
                         }
                         args = null;
                         obj = null;
                     }
-                    source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", source2);
+                    source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", listsource);
                     source = source.Replace(mc.Value, "");
                     source = source.Replace(itemtoholder.Value, "");
                     mc = null;
@@ -664,37 +664,37 @@ namespace Lorvanex.Modules
             args = new object[argsstring.Length];
             Type[] argstype = new Type[argsstring.Length];
             int k = 0;
-            foreach (string itemr2 in argsstring)
+            foreach (string arg in argsstring)
             {
-                if (itemr2.IndexOf('"') == 0 && itemr2.LastIndexOf('"') == itemr2.Length - 1)
+                if (arg.IndexOf('"') == 0 && arg.LastIndexOf('"') == arg.Length - 1)
                 {
-                    args[k] = itemr2.Substring(1, itemr2.Length - 2);
+                    args[k] = arg.Substring(1, arg.Length - 2);
                     argstype[k] = typeof(string);
                 }
                 else
                 {
-                    if (itemr2.ToLower() == "true" | itemr2.ToLower() == "false")
+                    if (arg.ToLower() == "true" | arg.ToLower() == "false")
                     {
-                        args[k] = Convert.ToBoolean(itemr2);
+                        args[k] = Convert.ToBoolean(arg);
                         argstype[k] = typeof(bool);
                     }
                     else
                     {
-                        if (Regex.Match(itemr2, @"^(([-]?[1-9][0-9]*)|0)$").Success)
+                        if (Regex.Match(arg, @"^(([-]?[1-9][0-9]*)|0)$").Success)
                         {
-                            args[k] = Convert.ToInt32(itemr2);
+                            args[k] = Convert.ToInt32(arg);
                             argstype[k] = typeof(Int32);
                         }
                         else
                         {
-                            if (Regex.Match(itemr2, @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$").Success)
+                            if (Regex.Match(arg, @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$").Success)
                             {
-                                args[k] = Convert.ToDouble(itemr2);
+                                args[k] = Convert.ToDouble(arg);
                                 argstype[k] = typeof(Double);
                             }
                             else
                             {
-                                args[k] = itemr2;
+                                args[k] = arg;
                                 argstype[k] = typeof(string);
                             }
 
@@ -714,14 +714,14 @@ namespace Lorvanex.Modules
         /// <returns></returns>
         public static List<TemplateInfo> GetTemplates()
         {
-            List<TemplateInfo> _List = new List<TemplateInfo>();
+            List<TemplateInfo> list = new List<TemplateInfo>();
 
             string[] directories = System.IO.Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/UI/"));
             foreach (string item in directories)
             {
-                _List.Add(TemplateInfo.GetTemplate(item));
+                list.Add(TemplateInfo.GetTemplate(item));
             }
-            return _List;
+            return list;
         }
 
         /// <summary>
@@ -730,14 +730,14 @@ namespace Lorvanex.Modules
         /// <returns></returns>
         public static List<ThemeInfo> GetThemes(string tplfoldername)
         {
-            List<ThemeInfo> _List = new List<ThemeInfo>();
+            List<ThemeInfo> list = new List<ThemeInfo>();
 
             string[] directories = System.IO.Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/UI/" + tplfoldername + "/Themes"));
             foreach (string item in directories)
             {
-                _List.Add(ThemeInfo.GetTheme(item));
+                list.Add(ThemeInfo.GetTheme(item));
             }
-            return _List;
+            return list;
         }
 
         #endregion
