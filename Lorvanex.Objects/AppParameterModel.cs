@@ -20,7 +20,7 @@ namespace Lorvanex.Objects
         public int ID
         {
             get { return id; }
-            set { id = Convert.ToInt32(value); }
+            set { id = value; }
         }//end public int ID
 
         public string Name

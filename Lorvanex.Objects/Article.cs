@@ -18,8 +18,8 @@ namespace Lorvanex.Objects
                 db = new OleDbConnection();
                 if (System.Configuration.ConfigurationManager.ConnectionStrings["connstr"] != null)
                 {
-                    string ConnectionStrings = System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ConnectionString;
-                    db.ConnectionString = ConnectionStrings;
+                    string connstr = System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ConnectionString;
+                    db.ConnectionString = connstr;
                     db.Open();
                     cmd = db.CreateCommand();
                 }
@@ -251,8 +251,7 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Delete From [Article] where Article_ID = " + id;
-            bool result = Convert.ToBoolean(cmd.ExecuteNonQuery());
-            return result;
+            return Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
         }
 
@@ -286,18 +285,18 @@ namespace Lorvanex.Objects
         /// <returns>Article Model.</returns>
         public static ArticleModel Copy(int id)
         {
-            ArticleModel g = SelectSingle(id);
-            g.ID = -1;
-            while (CheckExistTitleOrFileName(0, g.ClassID, g.Title, g.FileName))
+            ArticleModel article = SelectSingle(id);
+            article.ID = -1;
+            while (CheckExistTitleOrFileName(0, article.ClassID, article.Title, article.FileName))
             {
-                g.Title += " Copy";
-                g.FileName += " Copy";
+                article.Title += " Copy";
+                article.FileName += " Copy";
             }
-            if (!CheckExistTitleOrFileName(0, g.ClassID, g.Title, g.FileName))
+            if (!CheckExistTitleOrFileName(0, article.ClassID, article.Title, article.FileName))
             {
-                g = Add(g);
+                article = Add(article);
             }
-            return g;
+            return article;
         }
 
         /// <summary>

@@ -241,9 +241,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Delete From [ArticleClass] where ArticleClass_ID = " + id.ToString() + "";
-                bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
- 
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteNonQuery());
                 }
             }//end public static bool Delete
 
@@ -306,8 +304,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Select Count(*) From [ArticleClass] Where (ArticleClass_Name='" + name.Replace("'", "''") + "' or ArticleClass_PathName = '" + pathname.Replace("'", "''") + "') And ArticleClass_ParentID = " + parentid.ToString() + " And ArticleClass_ID <> " + id;
-                bool result = Convert.ToBoolean(cmd.ExecuteScalar());
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteScalar());
                 }
             }//end public static bool CheckExistNameOrPathName
 

@@ -72,7 +72,7 @@ namespace Lorvanex.Objects
 		public int ID
 		{
 			get{return id;}
-			set{id = Convert.ToInt32(value);}
+			set{id = value;}
 		}
         private int classid;
         /// <summary>
@@ -86,7 +86,7 @@ namespace Lorvanex.Objects
             }
             set
             {
-                classid = Convert.ToInt32(value);
+                classid = value;
             }
         }
 		private string title;
@@ -380,8 +380,7 @@ namespace Lorvanex.Objects
 		{
 			lock (db) {
 			cmd.CommandText = "Delete From [MenuGroup] where MenuGroup_ID = "+id.ToString();
-			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());
-			return returnvalue;				
+			return Convert.ToBoolean(cmd.ExecuteNonQuery());
 			}
 		}
 		/// <summary>
@@ -429,8 +428,7 @@ namespace Lorvanex.Objects
 		{
 			lock (db) {
 			cmd.CommandText = "Select Count(*) From [MenuGroup] Where (MenuGroup_Name='"+name.Replace("'","''")+"' or MenuGroup_Sign = '"+sign.Replace("'","''" )+"') And MenuGroup_ID <> "+id.ToString();
-			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteScalar());
-			return returnvalue;
+			return Convert.ToBoolean(cmd.ExecuteScalar());
 			}
 		}
 	}
@@ -470,13 +468,13 @@ namespace Lorvanex.Objects
 
 
 
-		#region Â Å Â  
+		#region 属性
 
 		private int id;
 		public int ID
 		{
 			get{return id;}
-			set{id = Convert.ToInt32(value);}
+			set{id = value;}
 		}
 
 
@@ -1108,8 +1106,7 @@ namespace Lorvanex.Objects
 		{
 			lock (db) {
 			cmd.CommandText = "Delete From [ProductClass] where ProductClass_ID = "+id.ToString();
-			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteNonQuery());
-			return returnvalue;				
+			return Convert.ToBoolean(cmd.ExecuteNonQuery());
 			}
 		}
 		/// <summary>
@@ -1179,8 +1176,7 @@ namespace Lorvanex.Objects
 		{
 			lock (db) {
 			cmd.CommandText = "Select Count(*) From [ProductClass] Where (ProductClass_Name='"+name.Replace("'","''") +"' or ProductClass_PathName = '"+(pathname == null ? "" : pathname.Replace("'","''"))+"') And ProductClass_ParentID = "+parentid.ToString()+" And ProductClass_ID <> "+id.ToString();
-			bool returnvalue =  Convert.ToBoolean(cmd.ExecuteScalar());
-			return returnvalue;
+			return Convert.ToBoolean(cmd.ExecuteScalar());
 			}
 		}
 	}

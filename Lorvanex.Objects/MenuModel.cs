@@ -72,7 +72,7 @@ namespace Lorvanex.Objects
         public int ID
         {
             get { return id; }
-            set { id = System.Convert.ToInt32(value); }
+            set { id = value; }
         }
         /// <summary>
         /// Get or Set GroupID
@@ -80,7 +80,7 @@ namespace Lorvanex.Objects
         public int GroupID
         {
             get { return groupid; }
-            set { groupid = System.Convert.ToInt32(value); }
+            set { groupid = value; }
         }
         /// <summary>
         /// Get or Set ParentID
@@ -88,7 +88,7 @@ namespace Lorvanex.Objects
         public int ParentID
         {
             get { return parentid; }
-            set { parentid = System.Convert.ToInt32(value); }
+            set { parentid = value; }
         }
         /// <summary>
         /// Get or Set Position
@@ -96,7 +96,7 @@ namespace Lorvanex.Objects
         public int Position
         {
             get { return position; }
-            set { position = System.Convert.ToInt32(value); }
+            set { position = value; }
         }
         /// <summary>
         /// Get or Set Title

@@ -272,9 +272,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Delete From [Page] where Page_ID = " + id.ToString() + "";
-                bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
- 
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteNonQuery());
                 }
             }//end public static bool Delete
 
@@ -352,8 +350,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Select Count(*) From [Page] Where (Page_Title='" + title.Replace("'", "''") + "' or Page_FileName = '" + filename.Replace("'", "''") + "') And  Page_GroupID = " + groupid.ToString() + " And Page_ID <> " + id.ToString() + "";
-                bool result = Convert.ToBoolean(cmd.ExecuteScalar());
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteScalar());
                 }
             }//end public static bool CheckExistTitleOrFileName
 

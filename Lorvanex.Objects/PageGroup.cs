@@ -211,9 +211,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Delete From [PageGroup] where PageGroup_ID = " + id.ToString() + "";
-                bool result =Convert.ToBoolean(cmd.ExecuteNonQuery());
- 
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteNonQuery());
                 }
             }//end public static bool Delete
 
@@ -271,8 +269,7 @@ namespace Lorvanex.Objects
             {
                 lock (db) {
                 cmd.CommandText = "Select Count(*) From [PageGroup] Where (PageGroup_Name='" + name.Replace("'", "''") + "' or PageGroup_PathName = '" + pathname.Replace("'", "''") + "') And PageGroup_ID <> " + id + "";
-                bool result = Convert.ToBoolean(cmd.ExecuteScalar());
-                return result;
+                return Convert.ToBoolean(cmd.ExecuteScalar());
                 }
             }//end public static bool CheckExistNameOrPathName
 

@@ -30,13 +30,13 @@ namespace Lorvanex.Objects
         public int ID
         {
             get { return id; }
-            set { id = Convert.ToInt32(value); }
+            set { id = value; }
         }//end public int ID
 
         public int GroupID
         {
             get { return groupid; }
-            set { groupid = Convert.ToInt32(value); }
+            set { groupid = value; }
         }//end public int GroupID
 
         public string Title

@@ -18,8 +18,8 @@ namespace Lorvanex.Objects
                 db = new OleDbConnection();
                 if (System.Configuration.ConfigurationManager.ConnectionStrings["connstr"] != null)
                 {
-                    string ConnectionStrings = System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ConnectionString;
-                    db.ConnectionString = ConnectionStrings;
+                    string connstr = System.Configuration.ConfigurationManager.ConnectionStrings["connstr"].ConnectionString;
+                    db.ConnectionString = connstr;
                     db.Open();
                     cmd = db.CreateCommand();
                 }
@@ -381,8 +381,7 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Delete From [Product] where Product_ID = " + id;
-            bool result = Convert.ToBoolean(cmd.ExecuteNonQuery());
-            return result;
+            return Convert.ToBoolean(cmd.ExecuteNonQuery());
             }
         }
 

@@ -34,8 +34,7 @@ namespace Lorvanex.Objects
         public string GetValue(string attname)
         {
             string result = "";
-            string attToLower = attname.ToLower();
-            switch (attToLower)
+            switch (attname.ToLower())
             {
               case "id":
                     result = ID.ToString();
@@ -73,7 +72,7 @@ namespace Lorvanex.Objects
         public int ID
 		{
 			get{return id;}
-			set{id=Convert.ToInt32(value);}
+			set{id=value;}
 		}
         public string Name
         {

@@ -102,7 +102,7 @@ namespace Lorvanex.Objects
         public int ID
         {
             get { return id; }
-            set { id = Convert.ToInt32(value); }
+            set { id = value; }
         }
         /// <summary>
         /// Get or Set Class ID
@@ -110,7 +110,7 @@ namespace Lorvanex.Objects
         public int ClassID
         {
             get { return classid; }
-            set { classid = Convert.ToInt32(value); }
+            set { classid = value; }
         }
         /// <summary>
         /// Get or Set Link Title
