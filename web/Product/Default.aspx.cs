@@ -9,7 +9,7 @@ public partial class Product_Default : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        int ID = 0;
+        int classId = 0;
         ProductClassModel model = new ProductClassModel();
         model.ID = 0;
         model.Name = "产品列表";
@@ -19,11 +19,11 @@ public partial class Product_Default : System.Web.UI.Page
         model.ParentID = 0;
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            ID = Convert.ToInt32(Request.QueryString["ID"]);
+            classId = Convert.ToInt32(Request.QueryString["ID"]);
         }
-        if (ID > 0)
+        if (classId > 0)
         {
-            model = ProductClass.SelectSingle(ID);
+            model = ProductClass.SelectSingle(classId);
         }
         Response.Write(Template.Load(SiteConfig.Template, SiteConfig.Theme, "productlist.tpl", model));
     }

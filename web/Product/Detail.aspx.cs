@@ -8,7 +8,7 @@ public partial class Product_Detail : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        int ID = 0;
+        int productId = 0;
         ProductModel model = new ProductModel();
         model.ID = 0;
         model.Name = "产品";
@@ -17,11 +17,11 @@ public partial class Product_Detail : System.Web.UI.Page
         model.ClassID = 0;
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            ID = Convert.ToInt32(Request.QueryString["ID"]);
+            productId = Convert.ToInt32(Request.QueryString["ID"]);
         }
-        if (ID > 0)
+        if (productId > 0)
         {
-            model = Product.SelectSingle(ID);
+            model = Product.SelectSingle(productId);
         }
         Response.Write(Template.Load(SiteConfig.Template, SiteConfig.Theme, "productdetail.tpl", model));
     }

@@ -40,8 +40,8 @@ public class Admin_Modules_Admin_ModifyPassword : System.Web.UI.Page
 
     protected void btn_Submit_Command(object sender, CommandEventArgs e)
     {
-        int ID = Convert.ToInt32(this.hid_ID.Value);
-        if(ID != Admin.getLoginedAdminID()){            
+        int postID = Convert.ToInt32(this.hid_ID.Value);
+        if(postID != Admin.getLoginedAdminID()){            
             DisplayMessage(false, "ＩＤ值不匹配!");
             return;
         }

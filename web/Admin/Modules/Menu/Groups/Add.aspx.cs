@@ -22,21 +22,21 @@ public partial class Admin_Modules_Menu_Groups_Add : System.Web.UI.Page
 
     protected void btn_Submit_Command(object sender, CommandEventArgs e)
     {
-        MenuGroupModel pagegroup = new MenuGroupModel();
-        pagegroup.Name = this.txt_Name.Text;
-        pagegroup.Sign = this.txt_Sign.Text;
-        pagegroup = MenuGroup.Add(pagegroup);
-        if (pagegroup.ID > 0)
+        MenuGroupModel menugroup = new MenuGroupModel();
+        menugroup.Name = this.txt_Name.Text;
+        menugroup.Sign = this.txt_Sign.Text;
+        menugroup = MenuGroup.Add(menugroup);
+        if (menugroup.ID > 0)
         {
-            link = "./Detail.Aspx?ID=" + pagegroup.ID.ToString();
+            link = "./Detail.Aspx?ID=" + menugroup.ID.ToString();
             pan_redirect.Visible = true;
         }
         else
         {
-            if (MenuGroup.CheckExistNameOrSign(pagegroup.ID,pagegroup.Name,pagegroup.Sign))
-            DisplayMessage(true, "添加菜单组：" + pagegroup.Name + "　失败，包含同类名称或标识!");
+            if (MenuGroup.CheckExistNameOrSign(menugroup.ID,menugroup.Name,menugroup.Sign))
+            DisplayMessage(true, "添加菜单组：" + menugroup.Name + "　失败，包含同类名称或标识!");
             else
-            DisplayMessage(true, "添加菜单组：" + pagegroup.Name + "　失败，未知错误!");
+            DisplayMessage(true, "添加菜单组：" + menugroup.Name + "　失败，未知错误!");
         }
 
     }

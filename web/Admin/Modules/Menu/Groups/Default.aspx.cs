@@ -54,8 +54,7 @@ public partial class Admin_Modules_Menu_Groups_Default : System.Web.UI.Page
         int itemId = Convert.ToInt32(Request.QueryString["ID"]);
         if (itemId > 0)
         {
-            bool bo = MenuGroup.Delete(itemId);
-            if (bo)
+            if (MenuGroup.Delete(itemId))
             resultMessage = "已成功删除ID为" + itemId.ToString() + "的功能页组！";
             else
             resultMessage = "删除失败，请稍后重试！或联系www.cms-vendor.example。";

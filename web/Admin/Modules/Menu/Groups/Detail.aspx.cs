@@ -44,21 +44,20 @@ public partial class Admin_Modules_Menu_Groups_Detail : System.Web.UI.Page
             DisplayMessage(false, "ＩＤ值不匹配!");
             return;
         }
-        MenuGroupModel pagegroup = MenuGroup.SelectSingle(this.id);
-        pagegroup.Name = this.txt_Name.Text;
-        pagegroup.Sign = this.txt_Sign.Text;
-        pagegroup.ID = Convert.ToInt32(hid_ID.Value);
-        bool bo = MenuGroup.Update(pagegroup);
-        if (bo)
+        MenuGroupModel menugroup = MenuGroup.SelectSingle(this.id);
+        menugroup.Name = this.txt_Name.Text;
+        menugroup.Sign = this.txt_Sign.Text;
+        menugroup.ID = Convert.ToInt32(hid_ID.Value);
+        if (MenuGroup.Update(menugroup))
         {
-            DisplayMessage(true, "已成功编辑菜单组：" + pagegroup.Name + "!");
+            DisplayMessage(true, "已成功编辑菜单组：" + menugroup.Name + "!");
         }
         else
         {
-            if (MenuGroup.CheckExistNameOrSign(pagegroup.ID,pagegroup.Name,pagegroup.Sign))
-            DisplayMessage(true, "编辑菜单组：" + pagegroup.Name + "　失败，组名或标识已存在!");
+            if (MenuGroup.CheckExistNameOrSign(menugroup.ID,menugroup.Name,menugroup.Sign))
+            DisplayMessage(true, "编辑菜单组：" + menugroup.Name + "　失败，组名或标识已存在!");
             else
-            DisplayMessage(true, "编辑菜单组：" + pagegroup.Name + "　失败，未知错误!");
+            DisplayMessage(true, "编辑菜单组：" + menugroup.Name + "　失败，未知错误!");
         }
         LoadData(MenuGroup.SelectSingle(this.id));
     }
@@ -67,12 +66,12 @@ public partial class Admin_Modules_Menu_Groups_Detail : System.Web.UI.Page
 
     #region Methods
 
-    protected void LoadData(MenuGroupModel pagegroup)
+    protected void LoadData(MenuGroupModel menugroup)
     {
         pan_editor.Visible = true;
-        txt_Name.Text = pagegroup.Name;
-        txt_Sign.Text = pagegroup.Sign;
-        hid_ID.Value = pagegroup.ID.ToString();
+        txt_Name.Text = menugroup.Name;
+        txt_Sign.Text = menugroup.Sign;
+        hid_ID.Value = menugroup.ID.ToString();
     }
 
     protected void DisplayMessage(bool displayeditor , string msg)

@@ -25,18 +25,18 @@ public partial class Admin_Modules_Menu_Items_Default : System.Web.UI.Page
                     break;
             }
         }
-        MenuModel[] classes = new MenuModel[0];
+        MenuModel[] menus = new MenuModel[0];
         int groupid = 0;
         groupid = Convert.ToInt32(Request.QueryString["GroupID"]);
         if (groupid > 0)
         {
-            classes = Menu.Select(groupid);
+            menus = Menu.Select(groupid);
         }
         else
         {
-            classes = Menu.Select();
+            menus = Menu.Select();
         }
-        grid_PageList.DataSource = classes;
+        grid_PageList.DataSource = menus;
         grid_PageList.DataBind();
         grid_PageList.PageIndexChanged += new DataGridPageChangedEventHandler(grid_PageList_PageIndexChanged);
     }

@@ -39,14 +39,14 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
             System.Drawing.Image img = System.Drawing.Image.FromStream(fu_Pic.PostedFile.InputStream);
             System.Drawing.Image.GetThumbnailImageAbort ica = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
             Size s = getNewSize(img.Size, SiteConfig.ProductThumbWidth, SiteConfig.ProductThumbHeight);
-            System.Drawing.Image iou = img.GetThumbnailImage(s.Width, s.Height, ica, new System.IntPtr());
+            System.Drawing.Image thumb = img.GetThumbnailImage(s.Width, s.Height, ica, new System.IntPtr());
             string filename = getImageFileName(getRNDFileName(fu_Pic.FileName), img);
             img.Save(Server.MapPath(SiteConfig.FilePathProductImages) + filename );
-            iou.Save(Server.MapPath(SiteConfig.FilePathProductThumbs) + filename );
+            thumb.Save(Server.MapPath(SiteConfig.FilePathProductThumbs) + filename );
             product.PicThumb = SiteConfig.FilePathProductThumbs + filename;
             product.PicSrc = SiteConfig.FilePathProductImages + filename;
             img.Dispose();
-            iou.Dispose();
+            thumb.Dispose();
         }
         product.Price = Convert.ToDouble(txt_Price.Text);
         product = Lorvanex.Objects.Product.Add(product);
@@ -98,25 +98,25 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
 
     private string getRNDFileName(string filename)
     {
-        string rndfilename, kz;
+        string rndfilename, ext;
         Random rnd = new Random();
         int rndnum = rnd.Next(900, 999);
         rndfilename = System.DateTime.Now.ToString("yyyyMMddhhmmssffff") + rndnum.ToString();
-        kz = "";
+        ext = "";
         char[] split = { '.' };
         string[] arrfilename = filename.Split(split);
         if (arrfilename.Length > 0)
         {
-            kz = arrfilename[arrfilename.Length - 1];
+            ext = arrfilename[arrfilename.Length - 1];
             split[0] = '?';
-            if (kz.Split(split).Length > 0 )
+            if (ext.Split(split).Length > 0 )
             {
-                kz = kz.Split(split)[kz.Split(split).Length - 1];
+                ext = ext.Split(split)[ext.Split(split).Length - 1];
             }
         }
-        if (kz.Length > 0)
+        if (ext.Length > 0)
         {
-            rndfilename += "." + kz;
+            rndfilename += "." + ext;
         }
         else
         {
@@ -151,13 +151,13 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
     protected void LoadClassList(DropDownList list, int selected)
     {
         list.Items.Clear();
-        List<ProductClassModel> list1 = GetChildClass(0);
+        List<ProductClassModel> classes = GetChildClass(0);
         string[] space;//填充树间距 
         ListItem li;
-        space = new string[list1.Count + 1];
+        space = new string[classes.Count + 1];
         list.Items.Add(new ListItem("基分类", "0"));
         space[0] = "";
-        foreach (ProductClassModel dcm in list1)
+        foreach (ProductClassModel dcm in classes)
         {
             space[list.Items.Count] = space[list.Items.IndexOf(list.Items.FindByValue(dcm.ParentID.ToString()))].Replace("-", " ") + " |-";
             li = new ListItem(space[list.Items.Count] + dcm.Name, dcm.ID.ToString());
@@ -166,7 +166,7 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
             li = null;
         }
         space = null;
-        list1.Clear();
+        classes.Clear();
     }
 
     protected List<ProductClassModel> GetChildClass(int parentid)

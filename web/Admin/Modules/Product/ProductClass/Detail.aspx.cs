@@ -122,10 +122,10 @@ public partial class Admin_Modules_Product_ProductClass_Detail : System.Web.UI.P
 		ProductClassModel[] _pclist = ProductClass.Select(parentid);
 		if (_pclist != null && _pclist.Length > 0)
 		{
-			foreach (ProductClassModel _pageitem in _pclist)
+			foreach (ProductClassModel _productclass in _pclist)
 			{
-				_arr.Insert(_arr.Count, _pageitem);
-				_arr.InsertRange(_arr.Count, GetChildClass(_pageitem.ID));
+				_arr.Insert(_arr.Count, _productclass);
+				_arr.InsertRange(_arr.Count, GetChildClass(_productclass.ID));
 			}
 		}
 		_pclist = null;
