@@ -94,10 +94,10 @@ namespace Lorvanex.Objects
                     break;
             }
             cmd.CommandText = "Select " + columnname + " From [Article] where Article_ID = " + articleid;
-            object temp_result = cmd.ExecuteScalar();
-            if (temp_result != null)
+            object value = cmd.ExecuteScalar();
+            if (value != null)
             {
-                result = temp_result.ToString();
+                result = value.ToString();
             }
             else
             {
@@ -116,19 +116,19 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] where Article_ID = " + articleid.ToString();
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ArticleModel return_obj;
-            if (temp_dbobj.Read() && articleid > 0)
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ArticleModel result;
+            if (dbobj.Read() && articleid > 0)
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ArticleModel();
+                result = new ArticleModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
-            return return_obj;
+            dbobj.Close();
+            dbobj.Dispose();
+            return result;
             }
         }
 
@@ -143,20 +143,20 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Article] where LCase(Article_Title) = ?";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@title", articletitle.ToLower());
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ArticleModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ArticleModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ArticleModel();
+                result = new ArticleModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             cmd.Parameters.Clear();
-            return return_obj;
+            return result;
             }
         }
 
@@ -171,20 +171,20 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Article] where lcase(Article_FileName) = ? And Article_ClassID = " + articleclassid.ToString();
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@filename", articlefilename.ToLower());
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ArticleModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ArticleModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ArticleModel();
+                result = new ArticleModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             cmd.Parameters.Clear();
-            return return_obj;
+            return result;
             }
         }
 
@@ -192,19 +192,19 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Select Top 1 * From [Article] order by Article_ID Desc";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ArticleModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ArticleModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ArticleModel();
+                result = new ArticleModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
-            return return_obj;
+            dbobj.Close();
+            dbobj.Dispose();
+            return result;
             }
         }
         public static ArticleModel[] Select(int classid)
@@ -213,15 +213,15 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select count(*) From [Article] where Article_ClassID = " + classid;
             ArticleModel[] result = new ArticleModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Article] where Article_ClassID = " + classid;
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }
@@ -231,15 +231,15 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select count(*) From [Article]";
             ArticleModel[] result = new ArticleModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Article]";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }

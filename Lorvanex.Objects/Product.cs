@@ -115,10 +115,10 @@ namespace Lorvanex.Objects
                     break;
             }
             cmd.CommandText = "Select " + columnname + " From [Product] where Product_ID = " + productid;
-            object temp_result = cmd.ExecuteScalar();
-            if (temp_result != null)
+            object value = cmd.ExecuteScalar();
+            if (value != null)
             {
-                result = temp_result.ToString();
+                result = value.ToString();
             }
             else
             {
@@ -136,19 +136,19 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] where Product_ID = " + productid.ToString();
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ProductModel return_obj;
-            if (temp_dbobj.Read() && productid > 0)
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ProductModel result;
+            if (dbobj.Read() && productid > 0)
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ProductModel();
+                result = new ProductModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
-            return return_obj;
+            dbobj.Close();
+            dbobj.Dispose();
+            return result;
             }
         }
 
@@ -163,20 +163,20 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Product] where LCase(Product_Name) = ?";
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@name", productname.ToLower());
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ProductModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ProductModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ProductModel();
+                result = new ProductModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             cmd.Parameters.Clear();
-            return return_obj;
+            return result;
             }
         }
 
@@ -193,20 +193,20 @@ namespace Lorvanex.Objects
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@filename", productfilename.ToLower());
             cmd.Parameters.AddWithValue("@pathname", productclasspathname.ToLower());
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ProductModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ProductModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ProductModel();
+                result = new ProductModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             cmd.Parameters.Clear();
-            return return_obj;
+            return result;
             }
         }
 
@@ -218,19 +218,19 @@ namespace Lorvanex.Objects
         {
             lock (db) {
             cmd.CommandText = "Select Top 1 * From [Product] order by Product_ID Desc";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
-            ProductModel return_obj;
-            if (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+            ProductModel result;
+            if (dbobj.Read())
             {
-                return_obj = getObj(temp_dbobj);
+                result = getObj(dbobj);
             }
             else
             {
-                return_obj = new ProductModel();
+                result = new ProductModel();
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
-            return return_obj;
+            dbobj.Close();
+            dbobj.Dispose();
+            return result;
             }
         }
         /// <summary>
@@ -250,15 +250,15 @@ namespace Lorvanex.Objects
                 cmd.CommandText = "Select * From [Product] where Product_ClassID = " + classid;
             else
                 cmd.CommandText = "Select * From [Product]";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }
@@ -271,26 +271,26 @@ namespace Lorvanex.Objects
         public static ProductModel[] Select(int classid, bool includechild)
         {
             lock (db) {
-            int temp_recount = 0;
+            int count = 0;
             if (classid > 0)
             {
                 if (includechild)
                 {
                     cmd.CommandText = "Select count(*) From [Product] where Product_ClassID = " + classid + " or Product_ClassID in (select ProductClass_ID From ProductClass Where ProductClass_ParentID = " + classid + ") ";
-                    temp_recount = Convert.ToInt32(cmd.ExecuteScalar());
+                    count = Convert.ToInt32(cmd.ExecuteScalar());
                 }
                 else
                 {
                     cmd.CommandText = "Select count(*) From [Product] where Product_ClassID = " + classid;
-                    temp_recount = Convert.ToInt32(cmd.ExecuteScalar());
+                    count = Convert.ToInt32(cmd.ExecuteScalar());
                 }
             }
             else
             {
                 cmd.CommandText = "Select count(*) From [Product]";
-                temp_recount = Convert.ToInt32(cmd.ExecuteScalar());
+                count = Convert.ToInt32(cmd.ExecuteScalar());
             }
-            ProductModel[] result = new ProductModel[temp_recount];
+            ProductModel[] result = new ProductModel[count];
             if (classid > 0)
             {
                 if (includechild)
@@ -306,15 +306,15 @@ namespace Lorvanex.Objects
             {
                 cmd.CommandText = "Select * From [Product]";
             }
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }
@@ -329,15 +329,15 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select count(*) From [Product]";
             ProductModel[] result = new ProductModel[Convert.ToInt32(cmd.ExecuteScalar())];
             cmd.CommandText = "Select * From [Product]";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }
@@ -355,20 +355,20 @@ namespace Lorvanex.Objects
                 cmd.CommandText = "Select top " + records + " * From [Product] where Product_ClassID = " + classid;
             else
                 cmd.CommandText = "Select top " + records + " * From [Product] ";
-            System.Data.IDataReader temp_dbobj = cmd.ExecuteReader();
-            int temp_i = 0;
-            while (temp_dbobj.Read())
+            System.Data.IDataReader dbobj = cmd.ExecuteReader();
+            int i = 0;
+            while (dbobj.Read())
             {
-                result[temp_i] = getObj(temp_dbobj);
-                temp_i++;
+                result[i] = getObj(dbobj);
+                i++;
             }
-            while (temp_i < records)
+            while (i < records)
             {
-                result[temp_i] = null;
-                temp_i++;
+                result[i] = null;
+                i++;
             }
-            temp_dbobj.Close();
-            temp_dbobj.Dispose();
+            dbobj.Close();
+            dbobj.Dispose();
             return result;
             }
         }
