@@ -17,8 +17,7 @@ public partial class Admin_Modules_AppParameter_Default : System.Web.UI.Page
 
         if (action != null && action.Length > 0)
         {
-            string _action = action.ToLower();
-            switch (_action)
+            switch (action.ToLower())
             {
                 case "delitem":
                     DeleteItem();

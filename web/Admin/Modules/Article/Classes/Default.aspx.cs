@@ -21,8 +21,7 @@ public class Admin_Modules_Article_Classes_Default : System.Web.UI.Page
             string action = Request.QueryString["Action"];
             if (action != null && action.Length != 0)
             {
-                string act = action.ToString().ToLower();
-                switch (act)
+                switch (action.ToLower())
                 {
                     case "delitem":
                         DeleteItem();
