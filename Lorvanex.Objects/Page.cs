@@ -123,6 +123,7 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Page] where Page_ID = " + Pageid + "";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
+            try {
 
             if (!dbobj.Read() || Pageid<=0)
             {
@@ -132,8 +133,10 @@ namespace Lorvanex.Objects
             {
                 tempObj = getObj(dbobj);
             }
+            } finally {
             dbobj.Close();
             dbobj.Dispose();
+            }
             return tempObj;
             }
         }//end public static PageModel SelectSingle()
@@ -149,6 +152,7 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Page] where LCase(Page_Title) = '" + pagetitle.ToLower().Replace("'", "''") + "'";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
+            try {
 
             if (!dbobj.Read())
             {
@@ -158,8 +162,10 @@ namespace Lorvanex.Objects
             {
                 tempObj = getObj(dbobj);
             }
+            } finally {
             dbobj.Close();
             dbobj.Dispose();
+            }
             return tempObj;
             }
         }//end public static PageModel SelectSingle
@@ -175,6 +181,7 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Page] where lcase(Page_FileName) = '" + pagefilename.ToLower().Replace("'", "''") + "' And Page_GroupID in (select pagegroup_id from [pagegroup] where lcase(pagegroup_pathname) = '"+pagegrouppathname.ToLower().Replace("'", "''")+"')";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
+            try {
 
             if (!dbobj.Read())
             {
@@ -184,8 +191,10 @@ namespace Lorvanex.Objects
             {
                 tempObj = getObj(dbobj);
             }
+            } finally {
             dbobj.Close();
             dbobj.Dispose();
+            }
             return tempObj;
             }
         }//end public static PageModel SelectSingle
@@ -200,6 +209,7 @@ namespace Lorvanex.Objects
             cmd.CommandText = "Select Top 1 * From [Page]";
             IDataReader dbobj = cmd.ExecuteReader(CommandBehavior.SingleRow);
             PageModel tempObj;
+            try {
 
             if (!dbobj.Read())
             {
@@ -209,8 +219,10 @@ namespace Lorvanex.Objects
             {
                 tempObj = getObj(dbobj);
             }
+            } finally {
             dbobj.Close();
             dbobj.Dispose();
+            }
             return tempObj;
             }
         }//end public static PageModel SelectSingle()
@@ -227,14 +239,17 @@ namespace Lorvanex.Objects
 
                 cmd.CommandText = "Select * From [Page] where Page_GroupID = "+groupid;
                 IDataReader dbobj = cmd.ExecuteReader();
+                try {
                 int x = 0;
                 while (dbobj.Read())
                 {
                     dbvalues[x] = getObj(dbobj);
                     x++;
                 }//end while dbobj.Read()
+                } finally {
                 dbobj.Close();
                 dbobj.Dispose();
+                }
                 return dbvalues;
                 }
             }//end public static PageModel Select()
@@ -251,14 +266,17 @@ namespace Lorvanex.Objects
 
                 cmd.CommandText = "Select * From [Page] Order By Page_GroupID,Page_ID";
                 IDataReader dbobj = cmd.ExecuteReader();
+                try {
                 int x = 0;
                 while (dbobj.Read())
                 {
                     dbvalues[x] = getObj(dbobj);
                     x++;
                 }//end while dbobj.Read()
+                } finally {
                 dbobj.Close();
                 dbobj.Dispose();
+                }
                 return dbvalues;
                 }
             }//end public static PageModel Select()

@@ -110,6 +110,9 @@ namespace Lorvanex.Objects
                 case "picsrc":
                     columnname = "Product_PicSrc";
                     break;
+                case "properties":
+                    columnname = "Product_Properties";
+                    break;
                 default:
                     columnname = "Product_Name";
                     break;

@@ -89,6 +89,9 @@ namespace Lorvanex.Objects
                 case "picsrc":
                     result = PicSrc.ToString();
                     break;
+                case "properties":
+                    result = Properties.ToString();
+                    break;
                 default:
                     result = Name;
                     break;

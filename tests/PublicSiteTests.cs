@@ -68,6 +68,12 @@ namespace Lorvanex.Tests
             Assert.Contains("<h2>About us</h2>", site.Get("page.aspx?Page=" + file.ToUpper() + "&Group=" + group));
             Assert.Contains("<!--未找到系统参数：NoSuchSetting-->", site.Html);
             Assert.Contains("<h2>NotFound</h2>", site.Get("page.aspx?ID=" + (id + 1000)));
+
+            // a page row that cannot be read fails alone: the pages after it are still read
+            long undated = Insert("insert into Page (Page_GroupID, Page_Title, Page_FileName) values (" + groupid + ", 'Undated', '" + Site.Unique("file") + "')");
+            Assert.ThrowsAny<Exception>(() => site.Get("page.aspx?ID=" + undated));
+            Assert.Contains("<h2>About us</h2>", site.Get("page.aspx?ID=" + id));
+            Site.Sql("delete from Page where Page_ID = " + undated);
         }
 
         [Fact]
@@ -143,7 +149,9 @@ namespace Lorvanex.Tests
             System.IO.Directory.CreateDirectory(ui + "Themes/Plain");
             System.IO.File.WriteAllText(ui + "info.xml", "<info><name>Rules</name></info>");
             System.IO.File.WriteAllText(ui + "Themes/Plain/info.xml", "<info><name>Plain</name></info>");
-            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n[{$tpl_inner.tpl}|{$tpl_outer.tpl}]\n<q>{$data_querystring_q}</q>\n{$class_x_Lorvanex.Objects.Page.NoSuchMethod()}\n");
+            long product = Product(Site.Unique("Lamp"), 0);
+            Site.Sql("update Product set Product_Properties = 'Color: red' where Product_ID = " + product);
+            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n[{$tpl_inner.tpl}|{$tpl_outer.tpl}]\n<q>{$data_querystring_q}</q>\n{$class_x_Lorvanex.Objects.Page.NoSuchMethod()}\n<i>{$getvalue_Lorvanex.Objects.Product.GetColumnValue(" + product + ",\"properties\")}</i>\n");
             System.IO.File.WriteAllText(ui + "Template/outer.tpl", "outer {$tpl_inner.tpl}");
             System.IO.File.WriteAllText(ui + "Template/inner.tpl", "inner");
             System.IO.File.WriteAllText(ui + "Template/self.tpl", "{$tpl_self.tpl}");
@@ -156,6 +164,7 @@ namespace Lorvanex.Tests
                 Assert.Contains("[inner|outer inner]", html);
                 Assert.Contains("<q>&#123;$getvalue_Lorvanex.Objects.Page.NoSuch()}</q>", html);
                 Assert.Contains("<!--RepeatTplFile:self.tpl-->", html);
+                Assert.Contains("<i>Color: red</i>", html);
                 Assert.EndsWith("LorvaNex V0.9.0</a></div>", html);
             }
             finally
