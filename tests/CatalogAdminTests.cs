@@ -23,6 +23,7 @@ namespace Lorvanex.Tests
             Assert.Contains("已成功编辑菜单组：" + name + "-2!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Name", name + "-2")));
             Assert.Contains(">" + name + "-2</a>", site.Get(path + "Default.aspx"));
             Assert.Contains("已成功删除ID为" + id + "的功能页组！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
+            Assert.DoesNotContain("失败", site.PostBack(Site.Fields(), null));
             Assert.DoesNotContain(name, site.Html);
         }
 
@@ -42,6 +43,9 @@ namespace Lorvanex.Tests
 
             Assert.Contains("已成功编辑菜单：" + sub + "!", site.Edit(path + "Detail.aspx", subid, Site.Fields("ddl_ParentID", topid.ToString())));
             Assert.Contains("selected=\"selected\" value=\"" + topid + "\"", site.Html);
+            Assert.Contains("失败，排序必须是整数!", site.Edit(path + "Detail.aspx", subid, Site.Fields("txt_Position", "first")));
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Title", Site.Unique("Top"), "txt_Url", "~/", "ddl_GroupID", "1", "txt_Position", "")));
+            Assert.Contains("失败，排序必须是整数!", site.Html);
 
             Assert.Contains("已成功复制ID为" + topid + "的功能页！", site.Get(path + "Default.aspx?Action=CopyItem&ID=" + topid));
             site.PostBack(Site.Fields(), null);
@@ -106,9 +110,16 @@ namespace Lorvanex.Tests
                 new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(60, 400)) });
             Assert.True(id > 0);
             PictureAndThumbFit(id, 60);
+            int pictures = Directory.GetFiles(Path.Combine(root, "Upload/Product/Images")).Length;
+            Assert.Equal(0, site.Add(path + "Add.aspx", Site.Fields("txt_Name", Site.Unique("Lamp"), "txt_Price", ""), new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(60, 40)) }));
+            Assert.Contains("失败，价格必须是数字!", site.Html);
+            Assert.Equal(pictures, Directory.GetFiles(Path.Combine(root, "Upload/Product/Images")).Length);
+            Assert.Contains("失败，价格必须是数字!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "twenty")));
 
             int other = site.Add("Admin/Modules/Product/ProductClass/Add.aspx", Site.Fields("txt_Name", classname + "b", "txt_PathName", classname + "b"));
+            Site.Sql("update Product set Product_PicSrc = '', Product_PicThumb = '' where Product_ID = " + id);
             Assert.Contains("已成功编辑产品：" + name + "!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Price", "20", "lst_ClassID", other.ToString()), new[] { new KeyValuePair<string, byte[]>("fu_Pic", Png(400, 30)) }));
+            Assert.Contains(">原图</a>", site.Html);
             PictureAndThumbFit(id, 400);
             Assert.Contains("Price: 20<", new Site().Get("Product/Detail.aspx?ID=" + id));
             Assert.Contains(">" + name + "</a>", new Site().Get("Product/Default.aspx?ID=" + other));
@@ -118,6 +129,7 @@ namespace Lorvanex.Tests
             Assert.Contains("该分类下已存在同文件名产品!", site.Html);
 
             Assert.Contains("已成功删除ID为" + id + "的产品！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
+            Assert.DoesNotContain("失败", site.PostBack(Site.Fields(), null));
             Assert.Contains("<h2>NotFound</h2>", new Site().Get("Product/Detail.aspx?ID=" + id));
         }
     }

@@ -61,6 +61,7 @@ namespace Lorvanex.Tests
             Assert.Contains("失败，同组中已包含同类标题或文件名!", site.Html);
 
             Assert.Contains("已成功删除ID为" + id + "的文章！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
+            Assert.DoesNotContain("失败", site.PostBack(Site.Fields(), null));
             Assert.Contains("<h2>NotFound</h2>", new Site().Get("Article/Detail.aspx?ID=" + id));
         }
 
@@ -77,6 +78,7 @@ namespace Lorvanex.Tests
             Assert.Contains("已成功编辑页面组：" + name + "-2!", site.Edit(path + "Detail.aspx", id, Site.Fields("txt_Name", name + "-2")));
             Assert.Contains(">" + name + "-2</a>", site.Get(path + "Default.aspx"));
             Assert.Contains("已成功删除ID为" + id + "的功能页组！", site.Get(path + "Default.aspx?Action=DelItem&ID=" + id));
+            Assert.DoesNotContain("失败", site.PostBack(Site.Fields(), null));
             Assert.DoesNotContain(">" + name + "-2</a>", site.Html);
         }
 

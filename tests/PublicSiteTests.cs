@@ -68,6 +68,7 @@ namespace Lorvanex.Tests
             Assert.Contains("<h2>About us</h2>", site.Get("page.aspx?Page=" + file.ToUpper() + "&Group=" + group));
             Assert.Contains("<!--未找到系统参数：NoSuchSetting-->", site.Html);
             Assert.Contains("<h2>NotFound</h2>", site.Get("page.aspx?ID=" + (id + 1000)));
+            Assert.Contains("<h2><!--BaseObjectIsNull--></h2>", site.Get("page.aspx?ID=x"));
 
             // a page row that cannot be read fails alone: the pages after it are still read
             long undated = Insert("insert into Page (Page_GroupID, Page_Title, Page_FileName) values (" + groupid + ", 'Undated', '" + Site.Unique("file") + "')");
@@ -94,6 +95,7 @@ namespace Lorvanex.Tests
             string second = site.Get("Article/Default.aspx?ID=" + classid + "&Page=2");
             Assert.Contains(name + "-a12<", second);
             Assert.DoesNotContain(name + "-a01<", second);
+            Assert.Contains("<h2>文章列表</h2>", site.Get("Article/Default.aspx?ID=x"));
         }
 
         [Fact]
@@ -107,6 +109,7 @@ namespace Lorvanex.Tests
             Assert.Contains("<h2>" + title + "</h2>", html);
             Assert.Contains("<p>Text of " + title + "</p>", html);
             Assert.Contains("Class: " + name, html);
+            Assert.Contains("<h2>NotFound</h2>", new Site().Get("Article/Detail.Aspx?ID=x"));
         }
 
         [Fact]
@@ -125,6 +128,7 @@ namespace Lorvanex.Tests
             Assert.Contains(">" + own + "</a>", html);
             Assert.Contains(">" + childs + "</a>", html);
             Assert.DoesNotContain(other, html);
+            Assert.Contains("<h2>产品列表</h2>", new Site().Get("Product/Default.aspx?ID=x"));
         }
 
         [Fact]
@@ -138,6 +142,7 @@ namespace Lorvanex.Tests
             Assert.Contains("<h2>" + name + "</h2>", html);
             Assert.Contains("N-" + name, html);
             Assert.Contains("12.5", html);
+            Assert.Contains("<h2>产品</h2>", new Site().Get("Product/Detail.aspx?ID=x"));
             Assert.Contains("<a href=\"/Upload/Product/Images/" + name + ".png\"><img src=\"/Upload/Product/Thumbs/" + name + ".png\"", html);
         }
 

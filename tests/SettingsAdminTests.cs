@@ -39,6 +39,7 @@ namespace Lorvanex.Tests
 
             site.Get(path + "Default.aspx?Action=DelItem&ID=" + id);
             Assert.Contains("已成功删除ID为" + id + "的参数！", site.Html);
+            Assert.DoesNotContain("删除失败", site.PostBack(Site.Fields(), null));
             Assert.Contains("<!--未找到application参数：Welcome-->", new Site().Get("Default.aspx"));
         }
 

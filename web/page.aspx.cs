@@ -15,7 +15,7 @@ public partial class Page : System.Web.UI.Page
 
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            pageId = Convert.ToInt32(Request.QueryString["ID"]);
+            int.TryParse(Request.QueryString["ID"], out pageId);
         }
 
         if (pageId > 0)

@@ -24,7 +24,7 @@ public partial class Article_Default : System.Web.UI.Page
         //获取默认文章分类ID
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            iClassId = Convert.ToInt32(Request.QueryString["ID"]);
+            int.TryParse(Request.QueryString["ID"], out iClassId);
         }
 
         if (iClassId > 0)

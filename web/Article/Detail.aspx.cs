@@ -19,7 +19,7 @@ public partial class Article_Detail : System.Web.UI.Page
 
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            iArticleID = Convert.ToInt32(Request.QueryString["ID"]);
+            int.TryParse(Request.QueryString["ID"], out iArticleID);
         }
 
         if (iArticleID > 0)

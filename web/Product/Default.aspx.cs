@@ -19,7 +19,7 @@ public partial class Product_Default : System.Web.UI.Page
         model.ParentID = 0;
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            classId = Convert.ToInt32(Request.QueryString["ID"]);
+            int.TryParse(Request.QueryString["ID"], out classId);
         }
         if (classId > 0)
         {

@@ -17,7 +17,7 @@ public partial class Product_Detail : System.Web.UI.Page
         model.ClassID = 0;
         if (Request.QueryString["ID"] != null && Request.QueryString["ID"].Length > 0)
         {
-            productId = Convert.ToInt32(Request.QueryString["ID"]);
+            int.TryParse(Request.QueryString["ID"], out productId);
         }
         if (productId > 0)
         {

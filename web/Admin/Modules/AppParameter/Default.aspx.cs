@@ -15,7 +15,7 @@ public partial class Admin_Modules_AppParameter_Default : System.Web.UI.Page
     {
         string action = Request.QueryString["Action"];
 
-        if (action != null && action.Length > 0)
+        if (!IsPostBack && action != null && action.Length > 0)
         {
             switch (action.ToLower())
             {

@@ -14,7 +14,7 @@ public partial class Admin_Modules_Article_Items_Default : System.Web.UI.Page
     {
         String action = Request.QueryString["Action"];
 
-        if (action != null && action.Length > 0)
+        if (!IsPostBack && action != null && action.Length > 0)
         {
             switch (action.ToLower())
             {

@@ -9,7 +9,7 @@ public partial class Admin_Modules_DIYPage_PageGroup_Default : System.Web.UI.Pag
     {
         //处理指令：
         string action = Request.QueryString["Action"];
-        if ((action != null) && (action.Length > 0))
+        if (!IsPostBack && (action != null) && (action.Length > 0))
         {
             switch(action.ToLower())
             {

@@ -15,7 +15,7 @@ public partial class Admin_Modules_Menu_Groups_Default : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string action = Request.QueryString["Action"];
-        if (action != null && action.Length > 0)
+        if (!IsPostBack && action != null && action.Length > 0)
         {
             switch (action.ToLower())
             {

@@ -28,7 +28,13 @@ public partial class Admin_Modules_Menu_Items_Add : System.Web.UI.Page
         mymenu.LinkID = this.txt_LinkID.Text;
         mymenu.Url = this.txt_Url.Text;
         mymenu.GroupID = Convert.ToInt32(ddl_GroupID.SelectedValue);
-        mymenu.Position = Convert.ToInt32(txt_Position.Text);
+        int position;
+        if (!int.TryParse(txt_Position.Text, out position))
+        {
+            DisplayMessage(true, "添加菜单：" + mymenu.Title + "　失败，排序必须是整数!");
+            return;
+        }
+        mymenu.Position = position;
         mymenu = Menu.Add(mymenu);
         if (mymenu.ID > 0)
         {

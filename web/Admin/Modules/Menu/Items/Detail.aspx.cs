@@ -53,7 +53,13 @@ public partial class Admin_Modules_Menu_Items_Detail : System.Web.UI.Page
         mymenu.LinkID = this.txt_LinkID.Text;
         mymenu.Url = this.txt_Url.Text;
         mymenu.ParentID = Convert.ToInt32(ddl_ParentID.SelectedValue);
-        mymenu.Position = Convert.ToInt32(txt_Position.Text);
+        int position;
+        if (!int.TryParse(txt_Position.Text, out position))
+        {
+            DisplayMessage(true, "编辑菜单：" + mymenu.Title + "　失败，排序必须是整数!");
+            return;
+        }
+        mymenu.Position = position;
 
         bool CheckRepeat = true;
         if (Menu.Update(mymenu, CheckRepeat))

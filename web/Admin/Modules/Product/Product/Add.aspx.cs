@@ -34,6 +34,12 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
         product.LinkTitle = txt_LinkTitle.Text;
         product.Name = txt_Name.Text;
         product.Number = txt_Number.Text;
+        double price;
+        if (!double.TryParse(txt_Price.Text, out price))
+        {
+            DisplayMessage(true, "添加产品：" + product.Name + "　失败，价格必须是数字!");
+            return;
+        }
         if (fu_Pic.HasFile)
         {
             System.Drawing.Image img = System.Drawing.Image.FromStream(fu_Pic.PostedFile.InputStream);
@@ -48,7 +54,7 @@ public partial class Admin_Modules_Product_Product_Add : System.Web.UI.Page
             img.Dispose();
             thumb.Dispose();
         }
-        product.Price = Convert.ToDouble(txt_Price.Text);
+        product.Price = price;
         product = Lorvanex.Objects.Product.Add(product);
         if (product.ID > 0)
         {

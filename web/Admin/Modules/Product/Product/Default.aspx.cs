@@ -13,7 +13,7 @@ public partial class Admin_Modules_Product_Product_Default : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string action = Request.QueryString["Action"];
-        if (action != null && action.Length > 0)
+        if (!IsPostBack && action != null && action.Length > 0)
         {
             switch (action.ToLower())
             {

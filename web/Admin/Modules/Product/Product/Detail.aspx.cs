@@ -57,7 +57,13 @@ public partial class Admin_Modules_Product_Product_Detail : System.Web.UI.Page
         product.Keywords = txt_Keywords.Text;
         product.LinkTitle = txt_LinkTitle.Text;
         product.Number = txt_Number.Text;
-        product.Price = Convert.ToDouble(txt_Price.Text);
+        double price;
+        if (!double.TryParse(txt_Price.Text, out price))
+        {
+            DisplayMessage(true, "编辑产品：" + product.Name + "　失败，价格必须是数字!");
+            return;
+        }
+        product.Price = price;
         if (fu_Pic.HasFile)
         {
             System.Drawing.Image img = System.Drawing.Image.FromStream(fu_Pic.PostedFile.InputStream);
@@ -184,6 +190,7 @@ public partial class Admin_Modules_Product_Product_Detail : System.Web.UI.Page
         if (product.PicSrc != null && product.PicSrc.Length > 0)
         {
             hl_PicSrc.NavigateUrl = product.PicSrc;
+            hl_PicSrc.Visible = true;
         }
         else
         {
@@ -192,6 +199,7 @@ public partial class Admin_Modules_Product_Product_Detail : System.Web.UI.Page
         if (product.PicThumb != null && product.PicThumb.Length > 0)
         {
             hl_PicThumb.NavigateUrl = product.PicThumb;
+            hl_PicThumb.Visible = true;
         }
         else
         {
