@@ -13,8 +13,11 @@ namespace Lorvanex.Modules
     public class Template
     {
         #region "定义参数"
+        [ThreadStatic]
         static string basePath;
+        [ThreadStatic]
         static string tmpPath;
+        [ThreadStatic]
         static string themePath;
         #endregion
         #region "前条件"
@@ -73,14 +76,14 @@ namespace Lorvanex.Modules
                     if (tmpPath + item.Value == fileloc)
                     {
                         //发现模板文件嵌套重复
-                        source = "<!--RepeatTplFile:" + item.Value + "-->";
+                        source = source.Replace("{$tpl_" + item.Value + "}", "<!--RepeatTplFile:" + item.Value + "-->");
                     }
                     else
                     {
-                        if (filepath.IndexOf("|" + item.Value.ToLower() + "|") > 0)//发现模板文件死递归嵌套：如a.cs中嵌套了c.cs，而c.cs中又嵌套了a.cs。
+                        if (filepath.IndexOf("|" + item.Value.ToLower() + "|") >= 0)//发现模板文件死递归嵌套：如a.cs中嵌套了c.cs，而c.cs中又嵌套了a.cs。
                         {
                             //发现模板文件嵌套重复
-                            source = "<!--RepeatTplFile:" + item.Value + "-->";
+                            source = source.Replace("{$tpl_" + item.Value + "}", "<!--RepeatTplFile:" + item.Value + "-->");
                         }
                         else
                         {
@@ -190,7 +193,7 @@ namespace Lorvanex.Modules
                     }
                     else
                     {
-                        source = source.Replace("{$base." + item.Groups["name"].Value + "}", p.GetValue(baseobject,null).ToString());
+                        source = source.Replace("{$base." + item.Groups["name"].Value + "}", Convert.ToString(p.GetValue(baseobject,null)));
                         p = null;
                     }
                 }
@@ -354,7 +357,7 @@ namespace Lorvanex.Modules
                 PropertyInfo[] ps = obj == null ? new PropertyInfo[0] : obj.GetType().GetProperties();
                 foreach (PropertyInfo p in ps)
                 {
-                    source = source.Replace("{$object_" + item.Groups["obj"].Value + "." + p.Name + "}", p.GetValue(obj,null).ToString());
+                    source = source.Replace("{$object_" + item.Groups["obj"].Value + "." + p.Name + "}", Convert.ToString(p.GetValue(obj,null)));
                 }
                 source = source.Replace(item.Value, "");
                 source = LoadSingleData(source);
@@ -442,6 +445,11 @@ namespace Lorvanex.Modules
                     string rs = "";
                     //匹配表标签
                     Match mc = Regex.Match(itemtoholder.Groups["source"].Value, @"\{\$" + itemtoholder.Groups["listname"].Value + @"_(?<type>grid|custom)_(?<namespace>[a-zA-Z\.]+)\.(?<class>[a-zA-Z]+)\.(?<method>[a-zA-Z]+)\((?<args>.*)\)_(?<enablepage>true|false),(?<pagesize>[0-9]*)\}");
+                    if (!mc.Success)
+                    {
+                        source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", "<!--ListTagNotFound:" + itemtoholder.Groups["listname"].Value + "-->");
+                        continue;
+                    }
                     //清除列表说明标签
                     listsource = listsource.Replace(mc.Value, "");
                     //判断类别
@@ -506,11 +514,11 @@ namespace Lorvanex.Modules
                             }
                             catch (TargetInvocationException)
                             {
-                                source = source.Replace(itemtoholder.Value, "<!--MethodNotFoundOrArgsInvail:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
+                                source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", "<!--MethodNotFoundOrArgsInvail:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
                             }
                             catch (Exception)
                             {
-                                source = source.Replace(itemtoholder.Value, "<!--MethodException:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
+                                source = source.Replace("{$listholder:" + itemtoholder.Groups["listname"].Value + "}", "<!--MethodException:" + mc.Groups["class"].Value + "." + mc.Groups["method"].Value + "(" + mc.Groups["args"].Value + ")-->");
                             }
                         }
                         int displayfirst = 0;//显示的起始行
@@ -523,7 +531,7 @@ namespace Lorvanex.Modules
                             {
                                 if (HttpContext.Current.Request.QueryString["Page"] != "")
                                 {
-                                    curPage = Convert.ToInt16(HttpContext.Current.Request.QueryString["Page"]);
+                                    int.TryParse(HttpContext.Current.Request.QueryString["Page"], out curPage);
                                 }
                                 if (curPage > obj.Length / pagesize + 1)
                                 {
@@ -559,7 +567,7 @@ namespace Lorvanex.Modules
                             {
                                 if (obj.Length > 0)
                                 {
-                                    Type rowtype = obj[0].GetType();
+                                    Type rowtype = obj.GetType().GetElementType();
                                     for (; displayfirst < displaycount; displayfirst++)
                                     {
                                         string rowsource;
@@ -576,7 +584,7 @@ namespace Lorvanex.Modules
                                         }
                                         else
                                         {
-                                            rowsource = rowlist[displayfirst % rowlist.Length];
+                                            rowsource = rowlist.Length > 0 ? rowlist[displayfirst % rowlist.Length] : "";
 
                                             MatchCollection propmc = Regex.Matches(rowsource, @"\{\$" + itemtoholder.Groups["listname"].Value + @"\.(?<name>[a-zA-Z_0-9]+)\}");
 
@@ -590,7 +598,7 @@ namespace Lorvanex.Modules
                                                 }
                                                 else
                                                 {
-                                                    rowsource = rowsource.Replace("{$" + itemtoholder.Groups["listname"].Value + "." + item.Groups["name"].Value + "}", p.GetValue(obj[displayfirst],null).ToString());
+                                                    rowsource = rowsource.Replace("{$" + itemtoholder.Groups["listname"].Value + "." + item.Groups["name"].Value + "}", Convert.ToString(p.GetValue(obj[displayfirst],null)));
                                                     p = null;
                                                 }
                                             }

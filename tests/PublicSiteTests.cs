@@ -96,6 +96,8 @@ namespace Lorvanex.Tests
             Assert.Contains(name + "-a12<", second);
             Assert.DoesNotContain(name + "-a01<", second);
             Assert.Contains("<h2>文章列表</h2>", site.Get("Article/Default.aspx?ID=x"));
+            Assert.Contains("Page 1 of 2", site.Get("Article/Default.aspx?ID=" + classid + "&Page=x"));
+            Assert.Contains("Page 2 of 2", site.Get("Article/Default.aspx?ID=" + classid + "&Page=40000"));
         }
 
         [Fact]
@@ -156,10 +158,16 @@ namespace Lorvanex.Tests
             System.IO.File.WriteAllText(ui + "Themes/Plain/info.xml", "<info><name>Plain</name></info>");
             long product = Product(Site.Unique("Lamp"), 0);
             Site.Sql("update Product set Product_Properties = 'Color: red' where Product_ID = " + product);
-            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n[{$tpl_inner.tpl}|{$tpl_outer.tpl}]\n<q>{$data_querystring_q}</q>\n{$class_x_Lorvanex.Objects.Page.NoSuchMethod()}\n<i>{$getvalue_Lorvanex.Objects.Product.GetColumnValue(" + product + ",\"properties\")}</i>\n");
+            System.IO.File.WriteAllText(ui + "Template/default.tpl", "<p>{$tpl_outer.tpl}</p>\n{$tpl_self.tpl}\n[{$tpl_inner.tpl}|{$tpl_outer.tpl}]\n<q>{$data_querystring_q}</q>\n{$class_x_Lorvanex.Objects.Page.NoSuchMethod()}\n<i>{$getvalue_Lorvanex.Objects.Product.GetColumnValue(" + product + ",\"properties\")}</i>\n{$tpl_back.tpl}\n"
+                + "<!--list:p-start-->{$p_custom_Lorvanex.Objects.Product.Select(999999,2)_false,0}<!--p:1rowstart-->[{$p.Name}]<!--p:1rowend--><!--p:nullrowstart-->(none)<!--p:nullrowend--><!--list:p-end-->\n"
+                + "<b><!--list:a-start-->{$a_custom_Lorvanex.Objects.Article.Select()_false,0}<!--a:eofrowstart-->No articles<!--a:eofrowend--><!--list:a-end--></b>\n"
+                + "<u><!--list:x-start--><!--x:1rowstart-->[{$x.Name}]<!--x:1rowend--><!--list:x-end--></u>\n"
+                + "<s><!--list:m-start-->{$m_custom_Lorvanex.Objects.Product.NoSuchList()_false,0}<!--m:1rowstart-->[{$m.Name}]<!--m:1rowend--><!--list:m-end--></s>\n");
             System.IO.File.WriteAllText(ui + "Template/outer.tpl", "outer {$tpl_inner.tpl}");
             System.IO.File.WriteAllText(ui + "Template/inner.tpl", "inner");
-            System.IO.File.WriteAllText(ui + "Template/self.tpl", "{$tpl_self.tpl}");
+            System.IO.File.WriteAllText(ui + "Template/self.tpl", "self {$tpl_self.tpl}");
+            System.IO.File.WriteAllText(ui + "Template/back.tpl", "back {$tpl_default.tpl}");
+            Article(Site.Unique("Art"), 0);
             var admin = Site.SignedIn();
             admin.Get("Admin/Modules/UI/Detail.aspx?Folder=Rules&Action=Enable&Theme=Plain");
             try
@@ -168,7 +176,12 @@ namespace Lorvanex.Tests
                 Assert.Contains("<p>outer inner</p>", html);
                 Assert.Contains("[inner|outer inner]", html);
                 Assert.Contains("<q>&#123;$getvalue_Lorvanex.Objects.Page.NoSuch()}</q>", html);
-                Assert.Contains("<!--RepeatTplFile:self.tpl-->", html);
+                Assert.Contains("self <!--RepeatTplFile:self.tpl-->", html);
+                Assert.Contains("back <!--RepeatTplFile:default.tpl-->", html);
+                Assert.Contains("(none)(none)", html);
+                Assert.Contains("<b></b>", html);
+                Assert.Contains("<u><!--ListTagNotFound:x--></u>", html);
+                Assert.Contains("<s><!--MethodException:Product.NoSuchList()--></s>", html);
                 Assert.Contains("<i>Color: red</i>", html);
                 Assert.EndsWith("LorvaNex V0.9.0</a></div>", html);
             }
